@@ -304,7 +304,7 @@ namespace Net.DrameVex.Barcode
         /// Turns val into widths for `elements` elements that add up to n modules, none wider than
         /// maxWidth. When noNarrow is 0, patterns with no width-1 element are excluded.
         /// </summary>
-        private void getGS1widths(Int64 val, int n, int elements, int maxWidth, int noNarrow, int[] widths)
+        internal void getGS1widths(Int64 val, int n, int elements, int maxWidth, int noNarrow, int[] widths)
         {
             int bar;
             Int64 elmWith;
