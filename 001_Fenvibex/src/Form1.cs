@@ -454,37 +454,37 @@ namespace Fenvibex
 					break ;
 
 				case "Code 39 Extended":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code39Extended ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code39_Extended ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCode39H3_TR";
 					break ;
 
 				case "Code 128 Auto":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128Auto ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128_Auto ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCode128H3_TR";
 					break ;
 
 				case "Code 128A":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128A ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128_A ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCode128H3_TR";
 					break ;
 					
 				case "Code 128B":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128B ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128_B ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCode128H3_TR";
 					break ;
 
 				case "Code 128C":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128C ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Code128_C ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCode128H3_TR";
 					break ;
 					
                 case "ISBN13":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN13 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN_13 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeEANH3_TR";
 					if (ExtendedCheck.Checked == true)
@@ -500,7 +500,7 @@ namespace Fenvibex
 					break ;
 
 				case "ISBN":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN13 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN_13 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeEANH3_TR";
 					if (ExtendedCheck.Checked == true)
@@ -516,7 +516,7 @@ namespace Fenvibex
 					break ;
 
 				case "ISSN":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN13 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN_13 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					if (ExtendedCheck.Checked == true)
 					{
@@ -533,7 +533,7 @@ namespace Fenvibex
 
 
 				case "EAN13":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN13 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN_13 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeEANH3_TR";
 					if (ExtendedCheck.Checked == true)
@@ -548,7 +548,7 @@ namespace Fenvibex
 					break ;
 
 				case "EAN8":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN8 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN_8 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					if (ExtendedCheck.Checked == true)
 					{
@@ -563,13 +563,13 @@ namespace Fenvibex
 					break ;
 
 				case "I2of5":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Interleaved2of5 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.I2of5 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeI2of5H3_TR";
 					break ;
 					
 				case "Modified Plessy":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.ModifiedPlessey ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.ModifiedPlessy ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeMPH3_TR";
 					break ;
@@ -583,8 +583,8 @@ namespace Fenvibex
 				case "ITF14":
 					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.ITF14 ;
 					objBarcode.CheckDigit = lCheckDigit;
-					// Bottom is the default. Only comboBox1 index 1 ("Rectangle") changes it.
-					objBarcode.BearersBar = DalrotiaBarcodes.BearersEnum.Bottom;
+					// Bars is the default. Only comboBox1 index 1 ("Rectangle") changes it.
+					objBarcode.BearersBar = DalrotiaBarcodes.BearersEnum.Bars;
 					strFont = "FontCodeITFH3_TR";
 					if (comboBox1.SelectedIndex == 1)
 					{
@@ -594,7 +594,7 @@ namespace Fenvibex
 					
 				// POSTNET sets no CheckDigit and uses its own smaller size.
 				case "POSTNET":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.Postnet ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.POSTNET ;
 					strFont = "FontCodePOSTNET_TR";
 					intFontSize = 9;
 					// Index 2 is size 9, which matches intFontSize for POSTNET.
@@ -609,7 +609,7 @@ namespace Fenvibex
 					break ;
 					
 				case "UPCE":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.UPCE ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.UPC_E ;
 					objBarcode.CheckDigit = lCheckDigit;
 					if (ExtendedCheck.Checked == true)
 					{
@@ -624,7 +624,7 @@ namespace Fenvibex
 					break ;
 
 				case "UPCA":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.UPCA ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.UPC_A ;
 					objBarcode.CheckDigit = lCheckDigit;
 					if (ExtendedCheck.Checked == true)
 					{
@@ -639,13 +639,13 @@ namespace Fenvibex
 					break ;
 
 				case "EXT2":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN2 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EXT_2 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeEANH3_TR";
 					break ;
 
 				case "EXT5":
-					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN5 ;
+					objBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EXT_5 ;
 					objBarcode.CheckDigit = lCheckDigit;
 					strFont = "FontCodeEANH3_TR";
 					break;
@@ -710,7 +710,7 @@ namespace Fenvibex
 						// The add-on uses its own encoder instance. CheckDigit is left unset on
 						// it.
 						DalrotiaBarcodes extensionBarcode = new DalrotiaBarcodes();
-						extensionBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN5;
+						extensionBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EXT_5;
 
 						extensionBarcode.InputText = strExtension;
 						if(this.ExtendedCheck.Checked)
@@ -737,7 +737,7 @@ namespace Fenvibex
 						}
 
 						DalrotiaBarcodes extensionBarcode = new DalrotiaBarcodes();
-						extensionBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EAN2;
+						extensionBarcode.BarcodeSymbology = DalrotiaBarcodes.BarcodeEnum.EXT_2;
 
 						extensionBarcode.InputText = strExtension;
 						if(this.ExtendedCheck.Checked)

@@ -29,7 +29,22 @@ namespace Net.DrameVex.Barcode
      /// </summary>
      public string encode(string data)
      {
-         string code = mcode(data);
+         return encodeFont(mcode(data));
+     }
+
+     /// <summary>
+     /// Returns the font text that encode draws.
+     /// </summary>
+     public string generate(string data)
+     {
+         return mcode(data);
+     }
+
+     /// <summary>
+     /// Maps the font text of any Code 128 set, one character per symbol, to its modules.
+     /// </summary>
+     internal string encodeFont(string code)
+     {
 
          string b = "";
          string d = "";

@@ -79,7 +79,7 @@ namespace Net.DrameVex.Barcode
         {
             // nData is a full font string with start character, data, check character and stop
             // character. Each character becomes one pattern below.
-            string nData = mcode(data);
+            string nData = mcode(data, 1);
             string encoded = "";
             string filter = "";
 
@@ -431,6 +431,13 @@ namespace Net.DrameVex.Barcode
             return encoded;
         }
         /// <summary>
+        /// Returns the font text: start character, data, check character and stop.
+        /// </summary>
+        public string generate(string data)
+        {
+            return mcode(data, 1);
+        }
+        /// <summary>
         /// This method is called to generate Code128 ABC format encoded values.
         /// These values are processed so that Code128 -C will be used to store numbers. At least 8 numbers together.
         /// Code128 -A or B will be used to store characters.
@@ -439,9 +446,10 @@ namespace Net.DrameVex.Barcode
         /// 
         /// </summary>
         /// <param name="data">Specify the data you want to encode in UCC_128 format</param>
+        /// <param name="fnc1">1 for UCC_128; 0 gives plain Code128 with no FNC1 and no identifiers</param>
         /// <returns>Code128 encoded values for the specified string</returns>
         /// 
-        private string mcode(string data)
+        internal string mcode(string data, int fnc1)
         {
             // Produces the font string. A start character goes first, then the data, the check
             // character and the stop (238, value 106).
@@ -464,7 +472,7 @@ namespace Net.DrameVex.Barcode
 
             // Char 234 is the FNC1 character as this encoder uses it. replace puts it in front and
             // between identifier datasets.
-            nData = replace(filterResult, 234);
+            nData = fnc1 == 1 ? replace(filterResult, 234) : filterResult;
 
             // Only data made of digit pairs between FNC1s can go entirely in Code C. Anything else
             // starts in Code B and switches to C just for long digit runs.
@@ -736,10 +744,11 @@ namespace Net.DrameVex.Barcode
                 int ic = c;
                 // A control character is written as shift followed by the character plus 96. For
                 // example char 9 becomes 105, whose font value is 73, which is its Code A value.
+                // Char 31 would become 127, which is no font character, so it takes 227 (value 95).
                 if (ic <= 31 && ic >= 0)
                 {
                     strResult = strResult.Insert(strResult.Length, fnctoaddb.ToString());
-                    c = (char)(c + 96);
+                    c = (char)(ic == 31 ? 227 : c + 96);
                     strResult = strResult.Insert(strResult.Length, c.ToString());
                 }
                 else if (ic == 127)
@@ -826,6 +835,13 @@ namespace Net.DrameVex.Barcode
                     else
                     {
                         s = (int)data[i];
+                        // A control character follows the shift that getAutoSwitchingAB puts
+                        // before it, and that shift takes a weight of its own.
+                        if (s <= 31)
+                        {
+                            checkdigit = checkdigit + 98 * multiplier;
+                            multiplier++;
+                        }
                         checkdigit = checkdigit + getCode128ABValue((char)(s)) * multiplier;
                     }
                     i = i + 1;
@@ -888,7 +904,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         /// <param name="inputvalue">Code128 value</param>
         /// <returns>Character to encode using Code128C</returns>
-        private char getCode128CCharacter(int inputvalue)
+        internal char getCode128CCharacter(int inputvalue)
         {
             // Turns a symbol value into a font character. Values 0..94 become 32..126 and values
             // 95..106 become 227..238. Anything else becomes (char)-1.
@@ -931,7 +947,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         /// <param name="data">Source string that needs to be filtered</param>
         /// <returns>Filtered string</returns>
-        private string filterInput(string data)
+        internal string filterInput(string data)
         {
             // Keeps only characters 0..127. Characters 0..31 pass through here and are encoded
             // later through shift.

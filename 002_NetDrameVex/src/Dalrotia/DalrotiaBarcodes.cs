@@ -1,3 +1,5 @@
+using Net.DrameVex.Barcode;
+
 namespace Net.DrameVex.Dalrotia
 {
 	/// <summary>

@@ -4,14 +4,14 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
-using Net.Dalrotia.Barcode;
-using BarcodeEnum = Net.Dalrotia.Barcode.Barcodes.BarcodeEnum;
-using YesNoEnum = Net.Dalrotia.Barcode.Barcodes.YesNoEnum;
-using TextAlignmentEnum = Net.Dalrotia.Barcode.Barcodes.TextAlignmentEnum;
-using TextLocationEnum = Net.Dalrotia.Barcode.Barcodes.TextLocationEnum;
-using EANStandardsEnum = Net.Dalrotia.Barcode.Barcodes.EANStandardsEnum;
-using BearersEnum = Net.Dalrotia.Barcode.Barcodes.BearersEnum;
-using RotateEnum = Net.Dalrotia.Barcode.Barcodes.RotateEnum;
+using Net.DrameVex.Barcode;
+using BarcodeEnum = Net.DrameVex.Barcode.Barcodes.BarcodeEnum;
+using YesNoEnum = Net.DrameVex.Barcode.Barcodes.YesNoEnum;
+using TextAlignmentEnum = Net.DrameVex.Barcode.Barcodes.TextAlignmentEnum;
+using TextLocationEnum = Net.DrameVex.Barcode.Barcodes.TextLocationEnum;
+using EANStandardsEnum = Net.DrameVex.Barcode.Barcodes.EANStandardsEnum;
+using BearersEnum = Net.DrameVex.Barcode.Barcodes.BearersEnum;
+using RotateEnum = Net.DrameVex.Barcode.Barcodes.RotateEnum;
 			 
 namespace Net.Dalrotia
 {
@@ -688,7 +688,7 @@ namespace Net.Dalrotia
                     }
                 }
             }
-            else if (this.barcodeType == BarcodeEnum.Code128 || this.barcodeType == BarcodeEnum.Code128A || this.barcodeType == BarcodeEnum.Code128B || this.barcodeType == BarcodeEnum.Code128C || this.barcodeType==BarcodeEnum.Code93
+            else if (this.barcodeType == BarcodeEnum.Code128Auto || this.barcodeType == BarcodeEnum.Code128A || this.barcodeType == BarcodeEnum.Code128B || this.barcodeType == BarcodeEnum.Code128C || this.barcodeType==BarcodeEnum.Code93
 				|| this.barcodeType == BarcodeEnum.EAN13 || this.barcodeType == BarcodeEnum.EAN8
 				|| this.barcodeType == BarcodeEnum.EXT2 || this.barcodeType == BarcodeEnum.EXT5
 				|| this.barcodeType == BarcodeEnum.ModifiedPlessy|| this.barcodeType == BarcodeEnum.UCCEAN
