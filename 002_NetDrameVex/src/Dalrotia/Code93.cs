@@ -23,6 +23,43 @@ namespace Net.DrameVex.Dalrotia
 		}
 
 		/// <summary>
+		/// The 9-module patterns of the values 0 to 46, 1 for a dark module, then the start/stop
+		/// pattern at 47.
+		/// </summary>
+		private static int[] CODE93PATTERNS = new int[]
+		{
+			0x114, 0x148, 0x144, 0x142, 0x128, 0x124, 0x122, 0x150, 0x112, 0x10A,
+			0x1A8, 0x1A4, 0x1A2, 0x194, 0x192, 0x18A, 0x168, 0x164, 0x162, 0x134,
+			0x11A, 0x158, 0x14C, 0x146, 0x12C, 0x116, 0x1B4, 0x1B2, 0x1AC, 0x1A6,
+			0x196, 0x19A, 0x16C, 0x166, 0x136, 0x13A, 0x12E, 0x1D4, 0x1D2, 0x1CA,
+			0x16E, 0x176, 0x1AE, 0x126, 0x1DA, 0x1D6, 0x132, 0x15E
+		};
+
+		/// <summary>
+		/// Returns the symbol of generate as modules, 'b' dark and 'w' light: 9 per glyph and the
+		/// termination bar after the stop.
+		/// </summary>
+		public string encode(string data, int chk)
+		{
+			string encoded = this.dalrotia(data, chk);
+			string result = "";
+			for (int i = 0; i < encoded.Length; i++)
+			{
+				int value = this.getCode93Value((int)encoded[i]);
+				// Only the start glyph and the stop glyph come back above 46.
+				if (value > 46)
+				{
+					value = 47;
+				}
+				for (int bit = 8; bit >= 0; bit--)
+				{
+					result += ((Code93.CODE93PATTERNS[value] >> bit) & 1) == 1 ? "b" : "w";
+				}
+			}
+			return result + "b";
+		}
+
+		/// <summary>
 		/// Returns the start glyph, the encoded data, the optional check characters and the stop
 		/// glyph. It also sets humanText as the filtered data plus any check text, wrapped in
 		/// asterisks.

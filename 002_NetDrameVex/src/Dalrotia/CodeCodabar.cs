@@ -44,6 +44,32 @@ namespace Net.DrameVex.Dalrotia
 			return result;
 		}
 
+		/// <summary>
+		/// The elements of each symbol in CODECODABARMAP order, 't' narrow and 'w' wide, starting
+		/// with a bar.
+		/// </summary>
+		private static string[] CODECODABARPATTERNS = new string[]
+		{
+			"tttttww", "ttttwwt", "tttwttw", "wwttttt", "ttwttwt",
+			"wttttwt", "twttttw", "twttwtt", "twwtttt", "wttwttt",
+			"ttwwtwt", "twtwttw", "tttwtww", "tttwwwt", "tttwwtt",
+			"wtwtwtt", "ttwwttt", "wtwtttw", "ttwtwtw", "wtttwtw"
+		};
+
+		/// <summary>
+		/// Returns the text of generate as elements, each symbol followed by its narrow gap.
+		/// </summary>
+		public string encode(string data)
+		{
+			string encoded = this.dalrotia(data);
+			string result = "";
+			for (int i = 0; i < encoded.Length; i++)
+			{
+				result += CodeCodabar.CODECODABARPATTERNS[this.getCodeCodabarValue(encoded[i])] + "t";
+			}
+			return result;
+		}
+
 		private string dalrotia(string data)
 		{
 			string result = "";

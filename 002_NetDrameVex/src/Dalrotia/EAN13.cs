@@ -23,6 +23,72 @@ namespace Net.DrameVex.Dalrotia
             string b = this.dalrotia(data, hr);
             return b;
         }
+
+        /// <summary>
+        /// Returns the 95 modules of the symbol, 'b' dark and 'w' light.
+        /// </summary>
+        public string encode(string data)
+        {
+            return EAN13.getModules(this.dalrotia(data, 0));
+        }
+
+        /// <summary>
+        /// Set A patterns of the digits 0-9, 1 for a dark module. Set C is the complement and set
+        /// B is set C reversed.
+        /// </summary>
+        static int[] EANSETA = { 0x0D, 0x19, 0x13, 0x3D, 0x23, 0x31, 0x2F, 0x3B, 0x37, 0x0B };
+
+        /// <summary>
+        /// Maps the font text of EAN13, EAN8 and EXT2 to modules: '0'-'9' set A, 'a'-'j' set B,
+        /// 'A'-'J' set C, '[' and ']' guards, '-' centre, '=' add-on start and '+' add-on
+        /// separator.
+        /// </summary>
+        internal static string getModules(string text)
+        {
+            string result = "";
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '[' || c == ']')
+                {
+                    result += "bwb";
+                }
+                else if (c == '-')
+                {
+                    result += "wbwbw";
+                }
+                else if (c == '=')
+                {
+                    result += "bwbb";
+                }
+                else if (c == '+')
+                {
+                    result += "wb";
+                }
+                else
+                {
+                    // Only digit characters are left in the font text.
+                    for (int m = 6; m >= 0; m--)
+                    {
+                        int bit;
+                        if (c <= '9')
+                        {
+                            bit = EANSETA[c - '0'] >> m;
+                        }
+                        else if (c <= 'J')
+                        {
+                            bit = (EANSETA[c - 'A'] ^ 0x7F) >> m;
+                        }
+                        else
+                        {
+                            bit = (EANSETA[c - 'a'] ^ 0x7F) >> (6 - m);
+                        }
+                        result += (bit & 1) == 1 ? "b" : "w";
+                    }
+                }
+            }
+            return result;
+        }
         /// <summary>
         /// Builds the font text: the input is reduced to digits, cut or left-padded with zeros to
         /// 12, and given a check digit. Digits 1-6 go left and 7-12 go right, each side in brackets

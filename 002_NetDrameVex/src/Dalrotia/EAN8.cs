@@ -14,6 +14,14 @@ namespace Net.DrameVex.Dalrotia
                 string b = this.dalrotia(data);
                 return b;
             }
+
+            /// <summary>
+            /// Returns the 67 modules of the symbol, 'b' dark and 'w' light.
+            /// </summary>
+            public string encode(string data)
+            {
+                return EAN13.getModules(this.dalrotia(data));
+            }
             /// <summary>
             /// Uses 7 digits, cut or left-padded with zeros, and a check digit. Digits 0-3 go left
             /// as plain digits and 4-7 go right shifted to 'A'-'J'. There is no parity set and no

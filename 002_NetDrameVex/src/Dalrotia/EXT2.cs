@@ -14,6 +14,14 @@ namespace Net.DrameVex.Dalrotia
             string b = this.dalrotia(data);
             return b;
         }
+
+        /// <summary>
+        /// Returns the 20 modules of the add-on, 'b' dark and 'w' light.
+        /// </summary>
+        public string encode(string data)
+        {
+            return EAN13.getModules(this.dalrotia(data));
+        }
         /// <summary>
         /// Uses two digits, cut or left-padded with zeros. Their value mod 4 picks each digit's
         /// set: plain, or shifted by 49 to 'a'-'j'.
