@@ -604,6 +604,20 @@ namespace Net.DrameVex
             g.PageUnit = existingPageUnit;
         }
 
+        /// <summary>
+        /// Mono's libgdiplus ignores PageScale and measures text in pixels. There DrawBarcode
+        /// draws in pixels with the world transform scaled to twips, and text is measured and
+        /// drawn with the font enlarged by the same factor.
+        /// </summary>
+        static readonly bool pageScaleIgnored = Type.GetType("Mono.Runtime") != null;
+
+        private Font TwipsFont(System.Drawing.Graphics g)
+        {
+            if (!pageScaleIgnored)
+                return this.Font;
+            return new Font(this.Font.FontFamily, this.Font.SizeInPoints * 1440f / g.DpiY, this.Font.Style);
+        }
+
         public void DrawBarcode(System.Drawing.Graphics gp, Rectangle clrect)
         {
             string encData = "";
@@ -614,6 +628,11 @@ namespace Net.DrameVex
             // Everything up to RestoreUnits is in twips, including the sizes returned by
             // MeasureString.
             StoreAndSetUnits(gp);
+            if (pageScaleIgnored)
+            {
+                gp.PageUnit = GraphicsUnit.Pixel;
+                gp.ScaleTransform(gp.DpiX / 1440f, gp.DpiY / 1440f, MatrixOrder.Append);
+            }
 
             gp.FillRectangle(new SolidBrush(this.BackColor), new Rectangle(0, 0,
                 (int)(clrect.Width * 1440d / gp.DpiX),
@@ -827,7 +846,7 @@ namespace Net.DrameVex
                                 textWidth = 0;
                             else
                             {
-                                SizeF s = gp.MeasureString(c.ToString(), this.Font);
+                                SizeF s = gp.MeasureString(c.ToString(), TwipsFont(gp));
                                 textWidth = s.Width;
                             }
 
@@ -837,7 +856,7 @@ namespace Net.DrameVex
                             // Bars stop half a character height short of the bottom.
                             // DrawExtendedText then covers only the digit groups, so the guard
                             // bars stay visible below them.
-                            descenderHeight = gp.MeasureString(c.ToString(), this.Font).Height / 2;
+                            descenderHeight = gp.MeasureString(c.ToString(), TwipsFont(gp)).Height / 2;
                         }
                     }
                 }
@@ -1159,12 +1178,14 @@ namespace Net.DrameVex
             }
 
             // Restores the caller's units, so a paint Graphics is left as it was received.
+            if (pageScaleIgnored)
+                gp.ScaleTransform(1440f / gp.DpiX, 1440f / gp.DpiY, MatrixOrder.Append);
             RestoreUnits(gp);
         }
 
         private void DrawHumanText(Graphics gp, Rectangle clrect, string humanTextStr, string eanStr)
         {
-            Font textFont = this.Font;
+            Font textFont = TwipsFont(gp);
             Brush background = new SolidBrush(this.BackColor);
             Brush foreground = new SolidBrush(this.ForeColor);
             float textWidth;
@@ -1179,7 +1200,7 @@ namespace Net.DrameVex
             textHeight = s.Height;
 
             x = (int)(clrect.Width * 1440d / gp.DpiX);
-            height = (int)(textFont.Height * 1440d / gp.DpiY);
+            height = (int)(this.Font.Height * 1440d / gp.DpiY);
 
             if (TextAlignment == TextAlignmentEnum.Left)
                 textX = 0;

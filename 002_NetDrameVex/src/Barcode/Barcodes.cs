@@ -134,10 +134,96 @@ namespace Net.DrameVex.Barcode
             }
             switch (barcodeType)
             {
+                case BarcodeEnum.Code39:
+                    Code39 code39 = new Code39();
+                    encodedData = code39.encode(data, check_flag);
+                    humanText = code39.getHumanText();
+                    break;
+                case BarcodeEnum.Code39ASCII:
+                    Code39ASCII code39ASCII = new Code39ASCII();
+                    encodedData = code39ASCII.encode(data, check_flag);
+                    humanText = code39ASCII.getHumanText();
+                    break;
+                case BarcodeEnum.Code93:
+                    Code93 code93 = new Code93();
+                    encodedData = code93.encode(data, check_flag);
+                    humanText = code93.getHumanText();
+                    break;
+                case BarcodeEnum.Code128Auto:
+                    Code128Auto code128Auto = new Code128Auto();
+                    encodedData = code128Auto.encode(data);
+                    humanText = code128Auto.getHumanText();
+                    break;
                 case BarcodeEnum.Code128A:
                     Code128A code128A = new Code128A();
                     encodedData = code128A.encode(data);
                     humanText = code128A.getHumanText();
+                    break;
+                case BarcodeEnum.Code128B:
+                    Code128B code128B = new Code128B();
+                    encodedData = code128B.encode(data);
+                    humanText = code128B.getHumanText();
+                    break;
+                case BarcodeEnum.Code128C:
+                    Code128C code128C = new Code128C();
+                    encodedData = code128C.encode(data);
+                    humanText = code128C.getHumanText();
+                    break;
+                case BarcodeEnum.CodeCodabar:
+                    CodeCodabar codeCodabar = new CodeCodabar();
+                    encodedData = codeCodabar.encode(data);
+                    humanText = codeCodabar.getHumanText();
+                    break;
+                case BarcodeEnum.EAN13:
+                    EAN13 ean13 = new EAN13();
+                    encodedData = ean13.encode(data);
+                    humanText = ean13.getHumanText();
+                    // The controls print this text on the edge opposite the digits.
+                    if (eanStandards == EANStandardsEnum.ISBN)
+                    {
+                        eanText = ean13.GetISBN(data);
+                    }
+                    else if (eanStandards == EANStandardsEnum.ISBN13)
+                    {
+                        eanText = ean13.GetISBN13(data);
+                    }
+                    else if (eanStandards == EANStandardsEnum.ISSN)
+                    {
+                        eanText = ean13.GetISSN(data);
+                    }
+                    break;
+                case BarcodeEnum.EAN8:
+                    EAN8 ean8 = new EAN8();
+                    encodedData = ean8.encode(data);
+                    humanText = ean8.getHumanText();
+                    break;
+                case BarcodeEnum.EXT2:
+                    EXT2 ext2 = new EXT2();
+                    encodedData = ext2.encode(data);
+                    humanText = ext2.getHumanText();
+                    break;
+                case BarcodeEnum.I2of5:
+                case BarcodeEnum.ITF14:
+                    // ITF14 is the I2of5 symbol of its digits; the control draws its bearers and
+                    // quiet zones.
+                    I2of5 i2of5 = new I2of5();
+                    encodedData = i2of5.encode(data, check_flag);
+                    humanText = i2of5.getHumanText();
+                    break;
+                case BarcodeEnum.Industrial2of5:
+                    Industrial2of5 industrial2of5 = new Industrial2of5();
+                    encodedData = industrial2of5.encode(data, check_flag);
+                    humanText = industrial2of5.getHumanText();
+                    break;
+                case BarcodeEnum.ModifiedPlessy:
+                    ModifiedPlessy modifiedPlessy = new ModifiedPlessy();
+                    encodedData = modifiedPlessy.encode(data, check_flag);
+                    humanText = modifiedPlessy.getHumanText();
+                    break;
+                case BarcodeEnum.POSTNET:
+                    POSTNET postnet = new POSTNET();
+                    encodedData = postnet.encode(data, check_flag);
+                    humanText = postnet.getHumanText();
                     break;
                 case BarcodeEnum.UCCEAN:
                     UCC ucc = new UCC();

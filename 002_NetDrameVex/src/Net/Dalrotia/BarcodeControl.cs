@@ -511,6 +511,20 @@ namespace Net.Dalrotia
 		}
 
 		/// <summary>
+		/// Mono's libgdiplus ignores PageScale and measures text in pixels. There DrawBarcode
+		/// draws in pixels with the world transform scaled to 1/1440 inch, and text is measured
+		/// and drawn with the font enlarged by the same factor.
+		/// </summary>
+		private static readonly bool pageScaleIgnored = System.Type.GetType("Mono.Runtime") != null;
+
+		private Font TwipsFont(Graphics gp)
+		{
+			if (!pageScaleIgnored)
+				return this.Font;
+			return new Font(this.Font.FontFamily, this.Font.SizeInPoints * 1440f / gp.DpiY, this.Font.Style);
+		}
+
+		/// <summary>
 		///  Renders the barcode.
 		/// </summary>
 		/// <param name="gp"></param>
@@ -527,6 +541,11 @@ namespace Net.Dalrotia
 			float barWidth=0;
             //flush the previous barcode
 			StoreAndSetUnits(gp);
+			if (pageScaleIgnored)
+			{
+				gp.PageUnit = GraphicsUnit.Pixel;
+				gp.ScaleTransform(gp.DpiX / 1440f, gp.DpiY / 1440f, MatrixOrder.Append);
+			}
 
             // Fills the whole area with the background first so that no part of an earlier barcode
             // remains where the new one is shorter or has gaps.
@@ -714,11 +733,11 @@ namespace Net.Dalrotia
 						if (this.BarcodeType == BarcodeEnum.EAN8)
 							textWidth=(0);
 						else
-							textWidth= (float) (gp.MeasureString(firstChar.ToString(), this.Font).Width);
+							textWidth= (float) (gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Width);
 
 						if (this.BarcodeType == BarcodeEnum.UPCA || this.BarcodeType == BarcodeEnum.UPCE)
 							remWidth=textWidth;
-						textHeight=(gp.MeasureString(firstChar.ToString(), this.Font).Height/2);
+						textHeight=(gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Height/2);
 					}
 				}
 
@@ -957,6 +976,8 @@ namespace Net.Dalrotia
 				}
 			}
 			// Must run before returning so the caller's Graphics gets back its own units.
+			if (pageScaleIgnored)
+				gp.ScaleTransform(1440f / gp.DpiX, 1440f / gp.DpiY, MatrixOrder.Append);
 			RestoreUnits(gp);
 		}
 		
@@ -967,7 +988,7 @@ namespace Net.Dalrotia
 			// in 1/1440 inch because the caller left gp in those units. Font.Height is in pixels
 			// and is converted. Nothing is drawn when HumanText is not Yes or when the text is
 			// null or empty.
-			Font myFont = this.Font;
+			Font myFont = TwipsFont(gp);
 			Brush backgroundBrush = new SolidBrush(this.BackColor);
 
 			Brush foregroundBrush = new SolidBrush(this.ForeColor);
@@ -979,7 +1000,7 @@ namespace Net.Dalrotia
 			textHeight= (float)(gp.MeasureString(humanTextStr, myFont)).Height;
 
 			int tempWidth=(int) (clrect.Width * 1440 / gp.DpiX);
-			int textHeight2=(int) (myFont.Height *  1440 / gp.DpiY);
+			int textHeight2=(int) (this.Font.Height *  1440 / gp.DpiY);
 
 			int textX = 0;
 			int textY = 0;
