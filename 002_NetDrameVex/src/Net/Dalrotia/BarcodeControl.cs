@@ -4,14 +4,14 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
-using Net.Dalrotia.Barcode;
-using BarcodeEnum = Net.Dalrotia.Barcode.Barcodes.BarcodeEnum;
-using YesNoEnum = Net.Dalrotia.Barcode.Barcodes.YesNoEnum;
-using TextAlignmentEnum = Net.Dalrotia.Barcode.Barcodes.TextAlignmentEnum;
-using TextLocationEnum = Net.Dalrotia.Barcode.Barcodes.TextLocationEnum;
-using EANStandardsEnum = Net.Dalrotia.Barcode.Barcodes.EANStandardsEnum;
-using BearersEnum = Net.Dalrotia.Barcode.Barcodes.BearersEnum;
-using RotateEnum = Net.Dalrotia.Barcode.Barcodes.RotateEnum;
+using Net.DrameVex.Barcode;
+using BarcodeEnum = Net.DrameVex.Barcode.Barcodes.BarcodeEnum;
+using YesNoEnum = Net.DrameVex.Barcode.Barcodes.YesNoEnum;
+using TextAlignmentEnum = Net.DrameVex.Barcode.Barcodes.TextAlignmentEnum;
+using TextLocationEnum = Net.DrameVex.Barcode.Barcodes.TextLocationEnum;
+using EANStandardsEnum = Net.DrameVex.Barcode.Barcodes.EANStandardsEnum;
+using BearersEnum = Net.DrameVex.Barcode.Barcodes.BearersEnum;
+using RotateEnum = Net.DrameVex.Barcode.Barcodes.RotateEnum;
 			 
 namespace Net.Dalrotia
 {
@@ -511,6 +511,20 @@ namespace Net.Dalrotia
 		}
 
 		/// <summary>
+		/// Mono's libgdiplus ignores PageScale and measures text in pixels. There DrawBarcode
+		/// draws in pixels with the world transform scaled to 1/1440 inch, and text is measured
+		/// and drawn with the font enlarged by the same factor.
+		/// </summary>
+		private static readonly bool pageScaleIgnored = System.Type.GetType("Mono.Runtime") != null;
+
+		private Font TwipsFont(Graphics gp)
+		{
+			if (!pageScaleIgnored)
+				return this.Font;
+			return new Font(this.Font.FontFamily, this.Font.SizeInPoints * 1440f / gp.DpiY, this.Font.Style);
+		}
+
+		/// <summary>
 		///  Renders the barcode.
 		/// </summary>
 		/// <param name="gp"></param>
@@ -527,6 +541,11 @@ namespace Net.Dalrotia
 			float barWidth=0;
             //flush the previous barcode
 			StoreAndSetUnits(gp);
+			if (pageScaleIgnored)
+			{
+				gp.PageUnit = GraphicsUnit.Pixel;
+				gp.ScaleTransform(gp.DpiX / 1440f, gp.DpiY / 1440f, MatrixOrder.Append);
+			}
 
             // Fills the whole area with the background first so that no part of an earlier barcode
             // remains where the new one is shorter or has gaps.
@@ -688,7 +707,7 @@ namespace Net.Dalrotia
                     }
                 }
             }
-            else if (this.barcodeType == BarcodeEnum.Code128 || this.barcodeType == BarcodeEnum.Code128A || this.barcodeType == BarcodeEnum.Code128B || this.barcodeType == BarcodeEnum.Code128C || this.barcodeType==BarcodeEnum.Code93
+            else if (this.barcodeType == BarcodeEnum.Code128Auto || this.barcodeType == BarcodeEnum.Code128A || this.barcodeType == BarcodeEnum.Code128B || this.barcodeType == BarcodeEnum.Code128C || this.barcodeType==BarcodeEnum.Code93
 				|| this.barcodeType == BarcodeEnum.EAN13 || this.barcodeType == BarcodeEnum.EAN8
 				|| this.barcodeType == BarcodeEnum.EXT2 || this.barcodeType == BarcodeEnum.EXT5
 				|| this.barcodeType == BarcodeEnum.ModifiedPlessy|| this.barcodeType == BarcodeEnum.UCCEAN
@@ -714,11 +733,11 @@ namespace Net.Dalrotia
 						if (this.BarcodeType == BarcodeEnum.EAN8)
 							textWidth=(0);
 						else
-							textWidth= (float) (gp.MeasureString(firstChar.ToString(), this.Font).Width);
+							textWidth= (float) (gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Width);
 
 						if (this.BarcodeType == BarcodeEnum.UPCA || this.BarcodeType == BarcodeEnum.UPCE)
 							remWidth=textWidth;
-						textHeight=(gp.MeasureString(firstChar.ToString(), this.Font).Height/2);
+						textHeight=(gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Height/2);
 					}
 				}
 
@@ -957,6 +976,8 @@ namespace Net.Dalrotia
 				}
 			}
 			// Must run before returning so the caller's Graphics gets back its own units.
+			if (pageScaleIgnored)
+				gp.ScaleTransform(1440f / gp.DpiX, 1440f / gp.DpiY, MatrixOrder.Append);
 			RestoreUnits(gp);
 		}
 		
@@ -967,7 +988,7 @@ namespace Net.Dalrotia
 			// in 1/1440 inch because the caller left gp in those units. Font.Height is in pixels
 			// and is converted. Nothing is drawn when HumanText is not Yes or when the text is
 			// null or empty.
-			Font myFont = this.Font;
+			Font myFont = TwipsFont(gp);
 			Brush backgroundBrush = new SolidBrush(this.BackColor);
 
 			Brush foregroundBrush = new SolidBrush(this.ForeColor);
@@ -979,7 +1000,7 @@ namespace Net.Dalrotia
 			textHeight= (float)(gp.MeasureString(humanTextStr, myFont)).Height;
 
 			int tempWidth=(int) (clrect.Width * 1440 / gp.DpiX);
-			int textHeight2=(int) (myFont.Height *  1440 / gp.DpiY);
+			int textHeight2=(int) (this.Font.Height *  1440 / gp.DpiY);
 
 			int textX = 0;
 			int textY = 0;
