@@ -18,9 +18,8 @@ namespace Fenvibex.Tests
             control.Size = new Size(1600, 60);
             control.BarcodeType = type;
             control.HumanText = Barcodes.YesNoEnum.No;
-            // libgdiplus ignores the control's 1/20 page scale and draws these twips as points,
-            // so 3 gives 4 px per module.
-            control.MinBarWidth = 3;
+            // 45 twips = 3 px per module at the 96 dpi of a new Bitmap.
+            control.MinBarWidth = 45;
             control.Data = data;
             return BarcodeImage.Draw(control);
         }
