@@ -16,6 +16,55 @@ namespace Fenvibex.Tests
         }
 
         /// <summary>
+        /// The image as SaveBarcodeAsImage writes it, read back from the file.
+        /// </summary>
+        public static Bitmap Saved(BarcodeControl control)
+        {
+            string file = Path.GetTempFileName();
+            control.SaveBarcodeAsImage(file, System.Drawing.Imaging.ImageFormat.Png);
+            Bitmap bmp = new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
+            File.Delete(file);
+            return bmp;
+        }
+
+        /// <summary>
+        /// Row y as modules of px pixels, 'b' dark and 'w' light, from the first dark module to
+        /// the last.
+        /// </summary>
+        public static string Modules(Bitmap bmp, int y, int px)
+        {
+            string modules = "";
+            int[] runs = Runs(bmp, y);
+            for (int i = 0; i < runs.Length; i++)
+                modules += new string(i % 2 == 0 ? 'b' : 'w', (runs[i] + px / 2) / px);
+            return modules;
+        }
+
+        /// <summary>
+        /// An encoder's pattern as modules in the same form: 'b'/'w' stay, 'A'-'I' and 'a'-'i' are
+        /// dark and light elements of 1 to 9 modules, and with narrowWide 't' and 'w' are narrow
+        /// (1) and wide (3) elements alternating from dark.
+        /// </summary>
+        public static string Modules(string pattern, bool narrowWide)
+        {
+            string modules = "";
+            bool widths = pattern.IndexOfAny("ABCDEFGHI".ToCharArray()) >= 0;
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                if (narrowWide)
+                    modules += new string(i % 2 == 0 ? 'b' : 'w', c == 'w' ? 3 : 1);
+                else if (widths && c >= 'A' && c <= 'I')
+                    modules += new string('b', c - 'A' + 1);
+                else if (widths && c >= 'a' && c <= 'i')
+                    modules += new string('w', c - 'a' + 1);
+                else
+                    modules += c;
+            }
+            return modules.Trim('w');
+        }
+
+        /// <summary>
         /// The image with a white quiet zone on each side, decoded by ZXing; null when unread.
         /// </summary>
         public static string Decode(Bitmap bmp, BarcodeFormat format)
@@ -29,6 +78,7 @@ namespace Fenvibex.Tests
             BarcodeReader reader = new BarcodeReader();
             reader.Options.PossibleFormats = new[] { format };
             reader.Options.TryHarder = true;
+            reader.Options.UseCode39ExtendedMode = true;
             Result result = reader.Decode(framed);
             return result == null ? null : result.Text;
         }

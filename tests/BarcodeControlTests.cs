@@ -1,0 +1,153 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Net.DrameVex;
+using Net.DrameVex.Barcode;
+using Xunit;
+using ZXing;
+using BarcodeEnum = Net.DrameVex.Barcode.Barcodes.BarcodeEnum;
+using YesNoEnum = Net.DrameVex.Barcode.Barcodes.YesNoEnum;
+
+namespace Fenvibex.Tests
+{
+    /// <summary>
+    /// Uses the controls as a caller does: BarcodeType, Data, then an image of the barcode.
+    /// </summary>
+    public class BarcodeControlTests
+    {
+        /// <summary>
+        /// At 96 dpi, 30 twips make a module 2 pixels wide.
+        /// </summary>
+        private const int ModuleTwips = 30;
+        private const int ModulePx = 2;
+
+        private static BarcodeControl Control(BarcodeEnum type, string data, bool check)
+        {
+            BarcodeControl control = new BarcodeControl();
+            control.BarcodeType = type;
+            control.Data = data;
+            control.CheckDigit = check ? YesNoEnum.Yes : YesNoEnum.No;
+            control.MinBarWidth = ModuleTwips;
+            control.Height = 80;
+            // As on a form, where it is painted before it is saved: that first drawing sets the
+            // width from MinBarWidth.
+            control.GetPNGImage();
+            return control;
+        }
+
+        private static Barcodes Encode(BarcodeEnum type, string data, bool check)
+        {
+            Barcodes code = new Barcodes();
+            code.BarcodeType = type;
+            code.Data = data;
+            code.CheckDigit = check ? YesNoEnum.Yes : YesNoEnum.No;
+            code.encode();
+            return code;
+        }
+
+        [Theory]
+        [InlineData(BarcodeEnum.Code128A, "AB\tC")]
+        [InlineData(BarcodeEnum.UCCEAN, "(01)12345678")]
+        [InlineData(BarcodeEnum.UPCA, "03600029145")]
+        [InlineData(BarcodeEnum.UPCE, "425261")]
+        [InlineData(BarcodeEnum.EXT5, "52495")]
+        [InlineData(BarcodeEnum.GS1Databar14, "0950110153001")]
+        [InlineData(BarcodeEnum.Code39, "CODE39")]
+        public void DrawsTheEncodersPattern(BarcodeEnum type, string data)
+        {
+            Bitmap bmp = BarcodeImage.Draw(Control(type, data, false));
+            string pattern = Encode(type, data, false).EncodedData;
+            Assert.Equal(BarcodeImage.Modules(pattern, type == BarcodeEnum.Code39), BarcodeImage.Modules(bmp, 2, ModulePx));
+        }
+
+        [Fact]
+        public void TheOtherControlVersionDrawsTheSameBars()
+        {
+            Net.Dalrotia.BarcodeControl control = new Net.Dalrotia.BarcodeControl();
+            control.Width = 150 * ModulePx;
+            control.BarcodeType = BarcodeEnum.Code128Auto;
+            control.Data = "Hello 123";
+            Bitmap bmp = new Bitmap(new System.IO.MemoryStream(control.GetPNGImage()));
+            Assert.Equal("Hello 123", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+        }
+
+        [Theory]
+        [InlineData(Barcodes.EANStandardsEnum.ISBN, "ISBN 0306406152")]
+        [InlineData(Barcodes.EANStandardsEnum.ISBN13, "ISBN 9780306406157")]
+        [InlineData(Barcodes.EANStandardsEnum.ISSN, "ISSN 03064069")]
+        public void Ean13CarriesItsBookOrSerialNumber(Barcodes.EANStandardsEnum standard, string text)
+        {
+            Barcodes code = new Barcodes();
+            code.BarcodeType = BarcodeEnum.EAN13;
+            code.EANStandards = standard;
+            code.Data = "978030640615";
+            code.encode();
+            Assert.Equal(text, code.EANText);
+        }
+
+        [Fact]
+        public void Code128AShowsControlCharactersAsSpaces()
+        {
+            Barcodes code = Encode(BarcodeEnum.Code128A, "AB\tC", false);
+            Assert.Equal("AB C", code.HumanText);
+        }
+
+        [Fact]
+        public void RotationBy90SwapsWidthAndHeight()
+        {
+            Form form = new Form();
+            BarcodeControl control = new BarcodeControl();
+            control.Size = new Size(198, 50);
+            form.Controls.Add(control);
+            form.Show();
+            control.Rotation = Barcodes.RotateEnum.Angle90;
+            control.Refresh();
+            Application.DoEvents();
+            Assert.Equal(new Size(50, 198), control.Size);
+            form.Close();
+        }
+
+        [Theory]
+        [InlineData(BarcodeEnum.Code39, "CODE39", true, BarcodeFormat.CODE_39, "CODE39W")]
+        [InlineData(BarcodeEnum.Code39ASCII, "Code 39a", false, BarcodeFormat.CODE_39, "Code 39a")]
+        [InlineData(BarcodeEnum.Code93, "Code 93", true, BarcodeFormat.CODE_93, "Code 93")]
+        [InlineData(BarcodeEnum.Code128Auto, "Lot 1234567890", false, BarcodeFormat.CODE_128, "Lot 1234567890")]
+        [InlineData(BarcodeEnum.Code128B, "Code128b", false, BarcodeFormat.CODE_128, "Code128b")]
+        [InlineData(BarcodeEnum.Code128C, "123456", false, BarcodeFormat.CODE_128, "123456")]
+        [InlineData(BarcodeEnum.CodeCodabar, "A40156B", false, BarcodeFormat.CODABAR, "40156")]
+        [InlineData(BarcodeEnum.EAN13, "400638133393", false, BarcodeFormat.EAN_13, "4006381333931")]
+        [InlineData(BarcodeEnum.EAN8, "9638507", false, BarcodeFormat.EAN_8, "96385074")]
+        [InlineData(BarcodeEnum.I2of5, "01234567", true, BarcodeFormat.ITF, "0012345670")]
+        [InlineData(BarcodeEnum.ITF14, "1234567890123", true, BarcodeFormat.ITF, "12345678901231")]
+        [InlineData(BarcodeEnum.ModifiedPlessy, "1234567", true, BarcodeFormat.MSI, "12345674")]
+        public void SavedImageReadsBackAsTheData(BarcodeEnum type, string data, bool check, BarcodeFormat format, string text)
+        {
+            Assert.Equal(text, BarcodeImage.Decode(BarcodeImage.Saved(Control(type, data, check)), format));
+        }
+
+        [Theory]
+        [InlineData(BarcodeEnum.EXT2, "34", false, "1011" + "0100001" + "01" + "0100011")]
+        [InlineData(BarcodeEnum.Industrial2of5, "123", false, "1110111010" + "11101010101110" + "10111010101110" + "11101110101010" + "111010111")]
+        [InlineData(BarcodeEnum.Industrial2of5, "12", true, "1110111010" + "11101010101110" + "10111010101110" + "11101110101010" + "111010111")]
+        public void SavedImageHoldsTheStandardsPattern(BarcodeEnum type, string data, bool check, string modules)
+        {
+            Bitmap bmp = BarcodeImage.Saved(Control(type, data, check));
+            Assert.Equal(modules.Replace('1', 'b').Replace('0', 'w'), BarcodeImage.Modules(bmp, 2, ModulePx));
+        }
+
+        [Fact]
+        public void PostnetDrawsFrameFullAndHalfBars()
+        {
+            BarcodeControl control = Control(BarcodeEnum.POSTNET, "12345", true);
+            control.HumanText = YesNoEnum.No;
+            // 1 2 3 4 5 and the check digit 5 as full (b) and half (i) bars, between frame bars.
+            string bars = "iiibb" + "iibib" + "iibbi" + "ibiib" + "ibibi" + "ibibi";
+            string expected = "b";
+            foreach (char bar in bars)
+                expected += "s" + bar;
+            Assert.Equal(expected + "sb", Encode(BarcodeEnum.POSTNET, "12345", true).EncodedData);
+            Bitmap bmp = BarcodeImage.Saved(control);
+            Assert.Equal(2 + 2 * 6, (BarcodeImage.Runs(bmp, 1).Length + 1) / 2);
+            Assert.Equal(2 + 5 * 6, (BarcodeImage.Runs(bmp, 10).Length + 1) / 2);
+        }
+    }
+}
