@@ -24,14 +24,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private string mcode(string data)
         {
-            string digits = "";
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (data[i] >= '0' && data[i] <= '9')
-                {
-                    digits = digits + data[i];
-                }
-            }
+            string digits = I2of5.filterInput(data);
             if (digits.Length % 2 == 1)
             {
                 digits = "0" + digits;

@@ -49,14 +49,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private string mcode(string data, int chk, int bearer)
         {
-            string digits = "";
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (data[i] >= '0' && data[i] <= '9')
-                {
-                    digits = digits + data[i];
-                }
-            }
+            string digits = filterInput(data);
             if ((digits.Length + chk) % 2 == 1)
             {
                 digits = "0" + digits;
@@ -82,6 +75,22 @@ namespace Net.DrameVex.Barcode
         public string getHumanText()
         {
             return humanText;
+        }
+
+        /// <summary>
+        /// Keeps the digits in order. The other numeric symbologies filter their data here too.
+        /// </summary>
+        internal static string filterInput(string data)
+        {
+            string digits = "";
+            for (int i = 0; i < data.Length; i++)
+            {
+                if (data[i] >= '0' && data[i] <= '9')
+                {
+                    digits = digits + data[i];
+                }
+            }
+            return digits;
         }
 
         /// <summary>

@@ -39,14 +39,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private string mcode(string data, int chk)
         {
-            string digits = "";
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (data[i] >= '0' && data[i] <= '9')
-                {
-                    digits = digits + data[i];
-                }
-            }
+            string digits = I2of5.filterInput(data);
             if (chk == 1)
             {
                 digits = digits + I2of5.generateCheckDigit(digits);

@@ -45,15 +45,11 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private string mcode(string data, int chk)
         {
-            string digits = "";
+            string digits = I2of5.filterInput(data);
             int sum = 0;
-            for (int i = 0; i < data.Length; i++)
+            for (int i = 0; i < digits.Length; i++)
             {
-                if (data[i] >= '0' && data[i] <= '9')
-                {
-                    digits = digits + data[i];
-                    sum = sum + (data[i] - '0');
-                }
+                sum = sum + (digits[i] - '0');
             }
             if (chk == 1)
             {
