@@ -51,7 +51,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private String mcode(String data)
         {
-            String filteredinput = filterInput(data);
+            String filteredinput = I2of5.filterInput(data);
             int[] widths = new int[28];
             int[] part = new int[7];
             int checksum = 0, weight = 1;
@@ -140,19 +140,6 @@ namespace Net.DrameVex.Barcode
         public String getHumanText()
         {
             return humanText;
-        }
-
-        private String filterInput(String data)
-        {
-            String filteredinput = "";
-            for (int i = 0; i < data.Length; i++)
-            {
-                if (data[i] >= '0' && data[i] <= '9')
-                {
-                    filteredinput += data[i];
-                }
-            }
-            return filteredinput;
         }
     }
 }
