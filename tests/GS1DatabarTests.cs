@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Drawing;
 using Net.DrameVex;
 using Net.DrameVex.Barcode;
@@ -41,32 +40,11 @@ namespace Fenvibex.Tests
             string expected = "132223212111123112111121122112121123213222211";
             Bitmap bmp = draw(Barcodes.BarcodeEnum.GS1DatabarLimited, "15012345678907");
 
-            // Runs along one row from the first dark pixel to the last; the first run is the
-            // 1-module guard bar.
-            List<int> runs = new List<int>();
-            bool last = false;
-            for (int x = 0; x < bmp.Width; x++)
-            {
-                bool dark = bmp.GetPixel(x, 30).GetBrightness() < 0.5f;
-                if (runs.Count == 0 && !dark)
-                {
-                    continue;
-                }
-                if (runs.Count == 0 || dark != last)
-                {
-                    runs.Add(0);
-                }
-                runs[runs.Count - 1]++;
-                last = dark;
-            }
-            if (!last)
-            {
-                runs.RemoveAt(runs.Count - 1);
-            }
+            // The first run is the 1-module guard bar.
             string actual = "";
-            foreach (int run in runs)
+            foreach (int run in BarcodeImage.Runs(bmp, 30))
             {
-                actual += run / runs[0];
+                actual += run / 3;
             }
             Assert.Equal(expected, actual);
         }

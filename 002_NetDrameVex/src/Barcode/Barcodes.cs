@@ -253,6 +253,16 @@ namespace Net.DrameVex.Barcode
                     encodedData = gs1Databar14.encode(data, 0);
                     humanText = gs1Databar14.getHumanText();
                     break;
+                case BarcodeEnum.GS1DatabarLimited:
+                    GS1DatabarLimited gs1DatabarLimited = new GS1DatabarLimited();
+                    encodedData = gs1DatabarLimited.encode(data);
+                    humanText = gs1DatabarLimited.getHumanText();
+                    break;
+                case BarcodeEnum.GS1DatabarExpanded:
+                    GS1DatabarExpanded gs1DatabarExpanded = new GS1DatabarExpanded();
+                    encodedData = gs1DatabarExpanded.encode(data);
+                    humanText = gs1DatabarExpanded.getHumanText();
+                    break;
             }
         }
     }
