@@ -3,6 +3,9 @@ using System.IO;
 using Net.DrameVex;
 using ZXing;
 
+// Mono's libgdiplus and its text layout are not safe across threads, so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Fenvibex.Tests
 {
     /// <summary>
