@@ -63,6 +63,7 @@ namespace Fenvibex.Tests
         [InlineData("Modified Plessy", "01234567", true, "\u00c5012345674\u00c6", "012345674")]
         [InlineData("UCCEAN", "(10)12345", false, "\u00ec\u00ea1012345L\u00ee", "(10)12345")]
         [InlineData("UCCEAN", "AB\tC", false, "\u00ec\u00eaAB\u00e6iC\"\u00ee", "")]
+        [InlineData("UCCEAN", "A\u001fB", false, "\u00ec\u00eaA\u00e6\u00e3Bv\u00ee", "")]
         [InlineData("UPCE", "425261", false, "<e2fc61>", "04252614")]
         [InlineData("UPCA", "03600029145", false, "[036000-CJBEFC]", "036000291452")]
         [InlineData("EXT2", "34", false, "=d+4", "34")]
