@@ -224,12 +224,20 @@ namespace Net.DrameVex.Barcode
                 result += (char)(results3even[i] + '0') + "" + (char)(results3odd[i] + '0');
             }
             result = result + "11";
+            return toElements(result);
+        }
+
+        /// <summary>
+        /// Maps width digits to elements. GS1DatabarLimited and GS1DatabarExpanded use it too.
+        /// </summary>
+        internal String toElements(String result)
+        {
             String newresult = "";
             int lcv = 0;
             // Width digits alternate between two character ranges. The first of each pair adds 48
             // ('3' becomes 'c'), the second adds 16 ('3' becomes 'C'), so the font can tell the
             // two apart.
-            for (i = 0; i < result.Length; i++)
+            for (int i = 0; i < result.Length; i++)
             {
                 if(lcv == 0) 
                 { 

@@ -120,21 +120,8 @@ namespace Net.DrameVex.Barcode
             }
             result += "11";
 
-            // Odd elements are light ('a'-'i') and even elements dark ('A'-'I'), as in
-            // GS1Databar14.
-            String newresult = "";
-            for (i = 0; i < result.Length; i++)
-            {
-                if (i % 2 == 0)
-                {
-                    newresult += (char)(result[i] + '0') + "";
-                }
-                else
-                {
-                    newresult += (char)(result[i] + 16) + "";
-                }
-            }
-            return newresult;
+            // Odd elements are light ('a'-'i') and even elements dark ('A'-'I').
+            return databar14.toElements(result);
         }
 
         public String getHumanText()
