@@ -106,6 +106,71 @@ namespace Fenvibex.Tests
             form.Close();
         }
 
+        /// <summary>
+        /// Each image method of both versions, at 90 and 270, on a control never drawn and on one
+        /// drawn on a shown form: the image is the 400x120 control turned, and it reads back.
+        /// </summary>
+        [Theory]
+        [InlineData(Barcodes.RotateEnum.Angle90, false)]
+        [InlineData(Barcodes.RotateEnum.Angle90, true)]
+        [InlineData(Barcodes.RotateEnum.Angle270, false)]
+        [InlineData(Barcodes.RotateEnum.Angle270, true)]
+        public void RotatedControlsSaveTheTurnedImageBeforeAndAfterDrawing(Barcodes.RotateEnum angle, bool drawn)
+        {
+            string file = System.IO.Path.GetTempFileName();
+            var saves = new System.Func<UserControl, Bitmap>[]
+            {
+                c => BarcodeImage.Saved((BarcodeControl)c),
+                c => BarcodeImage.Draw((BarcodeControl)c),
+                c =>
+                {
+                    ((BarcodeControl)c).SaveBarcodeAsImageWithBoundaries(file, System.Drawing.Imaging.ImageFormat.Png, 0, 0, 0, 0);
+                    return new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(file)));
+                },
+                c =>
+                {
+                    ((Net.Dalrotia.BarcodeControl)c).SaveBarcodeAsImage(file, System.Drawing.Imaging.ImageFormat.Png);
+                    return new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(file)));
+                },
+                c => new Bitmap(new System.IO.MemoryStream(((Net.Dalrotia.BarcodeControl)c).GetPNGImage())),
+            };
+            for (int i = 0; i < saves.Length; i++)
+            {
+                Form form = new Form();
+                UserControl control;
+                if (i < 3)
+                {
+                    BarcodeControl drameVex = new BarcodeControl();
+                    drameVex.BarcodeType = BarcodeEnum.Code128B;
+                    drameVex.Data = "NEVER DRAWN";
+                    drameVex.Rotation = angle;
+                    control = drameVex;
+                }
+                else
+                {
+                    Net.Dalrotia.BarcodeControl dalrotia = new Net.Dalrotia.BarcodeControl();
+                    dalrotia.BarcodeType = BarcodeEnum.Code128B;
+                    dalrotia.Data = "NEVER DRAWN";
+                    dalrotia.Rotation = angle;
+                    control = dalrotia;
+                }
+                control.Size = new Size(400, 120);
+                if (drawn)
+                {
+                    form.Controls.Add(control);
+                    form.Show();
+                    control.Refresh();
+                    Application.DoEvents();
+                }
+                Bitmap bmp = saves[i](control);
+                form.Close();
+                Assert.Equal(new Size(120, 400), bmp.Size);
+                bmp.RotateFlip(angle == Barcodes.RotateEnum.Angle90 ? RotateFlipType.Rotate270FlipNone : RotateFlipType.Rotate90FlipNone);
+                Assert.Equal("NEVER DRAWN", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+            }
+            System.IO.File.Delete(file);
+        }
+
         [Theory]
         [InlineData(BarcodeEnum.Code39, "CODE39", true, BarcodeFormat.CODE_39, "CODE39W")]
         [InlineData(BarcodeEnum.Code39ASCII, "Code 39a", false, BarcodeFormat.CODE_39, "Code 39a")]

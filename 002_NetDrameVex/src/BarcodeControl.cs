@@ -315,14 +315,15 @@ namespace Net.DrameVex
 
         /// <summary>
         /// Renders the barcode into a new bitmap and saves it to filename. At 90/270 the bitmap
-        /// takes the swapped unrotated bounds, which is the control's current rotated size.
+        /// takes the swapped control size before the control has turned, and the swapped
+        /// unrotated bounds (oRect) once it has.
         /// </summary>
         public void SaveBarcodeAsImage(string filename, ImageFormat format)
         {
             Bitmap img = null;
 
             if (rotate == RotateEnum.Angle90 || rotate == RotateEnum.Angle270)
-                img = new Bitmap(oRect.Height, oRect.Width);
+                img = fromRotated == 1 ? new Bitmap(oRect.Height, oRect.Width) : new Bitmap(this.Height, this.Width);
             else
                 img = new Bitmap(this.Width, this.Height);
 
@@ -360,7 +361,7 @@ namespace Net.DrameVex
             Bitmap img = null;
 
             if (rotate == RotateEnum.Angle90 || rotate == RotateEnum.Angle270)
-                img = new Bitmap(oRect.Height, oRect.Width);
+                img = fromRotated == 1 ? new Bitmap(oRect.Height, oRect.Width) : new Bitmap(this.Height, this.Width);
             else
                 img = new Bitmap(this.Width, this.Height);
 
@@ -412,7 +413,7 @@ namespace Net.DrameVex
             Bitmap img = null;
 
             if (rotate == RotateEnum.Angle90 || rotate == RotateEnum.Angle270)
-                img = new Bitmap(oRect.Height, oRect.Width);
+                img = fromRotated == 1 ? new Bitmap(oRect.Height, oRect.Width) : new Bitmap(this.Height, this.Width);
             else
                 img = new Bitmap(this.Width, this.Height);
 

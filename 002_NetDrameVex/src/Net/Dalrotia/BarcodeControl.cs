@@ -250,10 +250,11 @@ namespace Net.Dalrotia
 		public void SaveBarcodeAsImage(string filename, System.Drawing.Imaging.ImageFormat format)
 		{
 			// Renders a fresh copy of the barcode into an off-screen bitmap. For 90 and 270 the
-			// bitmap's width and height are swapped.
+			// bitmap takes the swapped control size until the control has turned, then the
+			// swapped unrotated size kept in oRect.
 			Bitmap theBitMap = null;
 			if (this.rotate == RotateEnum.Angle90 || this.rotate == RotateEnum.Angle270)
-				theBitMap = new Bitmap(this.Height, this.Width);
+				theBitMap = fromRotated == 1 ? new Bitmap(oRect.Height, oRect.Width) : new Bitmap(this.Height, this.Width);
 			else
 				theBitMap = new Bitmap(this.Width,this.Height);
 			Graphics gp = Graphics.FromImage(theBitMap);
@@ -336,7 +337,7 @@ namespace Net.Dalrotia
 			MemoryStream ms = new MemoryStream();
 			Bitmap theBitMap=null;
 			if (this.rotate == RotateEnum.Angle90 || this.rotate == RotateEnum.Angle270)
-				theBitMap = new Bitmap(this.Height, this.Width);
+				theBitMap = fromRotated == 1 ? new Bitmap(oRect.Height, oRect.Width) : new Bitmap(this.Height, this.Width);
 			else
 				theBitMap = new Bitmap(this.Width, this.Height);
 			Graphics gp = Graphics.FromImage(theBitMap);
