@@ -171,6 +171,89 @@ namespace Fenvibex.Tests
             System.IO.File.Delete(file);
         }
 
+        [Fact]
+        public void UpcHumanReadableMarksAddNoBars()
+        {
+            Assert.Equal(new UPCA().encode("03600029145", 0), new UPCA().encode("03600029145", 1));
+            Assert.Equal(new UPCE().encode("425261", 0), new UPCE().encode("425261", 1));
+        }
+
+        private static UserControl Code128BControl(bool dalrotia, Barcodes.RotateEnum angle)
+        {
+            if (dalrotia)
+            {
+                Net.Dalrotia.BarcodeControl other = new Net.Dalrotia.BarcodeControl();
+                other.BarcodeType = BarcodeEnum.Code128B;
+                other.Data = "PART PAINT";
+                other.Rotation = angle;
+                other.Size = new Size(400, 120);
+                return other;
+            }
+            BarcodeControl control = new BarcodeControl();
+            control.BarcodeType = BarcodeEnum.Code128B;
+            control.Data = "PART PAINT";
+            control.Rotation = angle;
+            control.Size = new Size(400, 120);
+            return control;
+        }
+
+        /// <summary>
+        /// A paint of a part of the control, as when a window that covered a corner moves away,
+        /// still lays the barcode out over the whole control, and a first 90 degree paint turns
+        /// the whole control.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void PaintingAPartOfTheControlDrawsTheWholeBarcode(bool dalrotia)
+        {
+            System.Reflection.MethodInfo onPaint = typeof(Control).GetMethod("OnPaint",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            UserControl control = Code128BControl(dalrotia, Barcodes.RotateEnum.None);
+            Bitmap bmp = new Bitmap(400, 120);
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                onPaint.Invoke(control, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 100, 30)) });
+            }
+            Assert.Equal("PART PAINT", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+            control = Code128BControl(dalrotia, Barcodes.RotateEnum.Angle90);
+            using (Graphics g = Graphics.FromImage(new Bitmap(120, 400)))
+                onPaint.Invoke(control, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 100, 30)) });
+            Assert.Equal(new Size(120, 400), control.Size);
+        }
+
+        /// <summary>
+        /// Saving at a given size at 90 degrees, before and after the control has turned, gives an
+        /// image of that size turned, and leaves the control's own size and place alone.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void OtherControlSavesAtTheGivenSizeWhenRotated(bool drawn)
+        {
+            string file = System.IO.Path.GetTempFileName();
+            Form form = new Form();
+            Net.Dalrotia.BarcodeControl control = (Net.Dalrotia.BarcodeControl)Code128BControl(true, Barcodes.RotateEnum.Angle90);
+            control.Location = new Point(200, 200);
+            if (drawn)
+            {
+                form.Controls.Add(control);
+                form.Show();
+                control.Refresh();
+                Application.DoEvents();
+            }
+            Rectangle bounds = control.Bounds;
+            control.SaveBarcodeAsImage(file, System.Drawing.Imaging.ImageFormat.Png, 300, 100);
+            form.Close();
+            Assert.Equal(bounds, control.Bounds);
+            Bitmap bmp = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(file)));
+            System.IO.File.Delete(file);
+            Assert.Equal(new Size(100, 300), bmp.Size);
+            bmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            Assert.Equal("PART PAINT", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+        }
+
         [Theory]
         [InlineData(BarcodeEnum.Code39, "CODE39", true, BarcodeFormat.CODE_39, "CODE39W")]
         [InlineData(BarcodeEnum.Code39ASCII, "Code 39a", false, BarcodeFormat.CODE_39, "Code 39a")]

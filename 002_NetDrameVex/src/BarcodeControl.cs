@@ -14,7 +14,8 @@ namespace Net.DrameVex
 	/// <summary>
 	/// Windows Forms control that draws a barcode. Drawing happens in twips (1/1440 inch), so pixel
 	/// sizes are converted with px * 1440 / dpi; at 96 dpi, 200 px is 3000 twips. While Rotation is
-	/// not None, every barcode setter except Rotation is ignored and resizing is undone.
+	/// not None, every barcode setter except Rotation is ignored, and resizing is undone once a 90/270
+	/// draw has saved the unrotated bounds.
 	/// </summary>
 	public class BarcodeControl : UserControl
 	{
@@ -375,7 +376,8 @@ namespace Net.DrameVex
             // barcode at (10, 10). The margin is always white, whatever BackColor is.
             Bitmap img1 = new Bitmap(this.Width + bLeft + bRight, this.Height + bTop + bBottom);
             Graphics gp1 = Graphics.FromImage(img1);
-            gp1.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, img1.Width, img1.Height));
+            gp1.FillRectangle(Brushes.White, new Rectangle(0, 0, img1.Width, img1.Height));
+            gp1.Dispose();
             for (int i = 0; i < img.Width; i++)
             {
                 for (int j = 0; j < img.Height; j++)
@@ -401,6 +403,7 @@ namespace Net.DrameVex
                 img1.Save(filename, format);
             }
             img.Dispose();
+            img1.Dispose();
         }
         
         /// <summary>
@@ -421,7 +424,9 @@ namespace Net.DrameVex
             Rectangle rect = HandleRotation(gp, new Rectangle(0, 0, this.Width, this.Height));
             DrawBarcode(gp, rect);
 
+            gp.Dispose();
             img.Save(ms, ImageFormat.Png);
+            img.Dispose();
             buf = ms.ToArray();
             ms.Close();
 
@@ -430,11 +435,12 @@ namespace Net.DrameVex
 
         /// <summary>
         /// While rotated, any resize is undone: the client size is set back from oRect, swapped for
-        /// 90/270.
+        /// 90/270. Until a 90/270 draw has saved oRect there is nothing to set back, and the resize
+        /// stands.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
-            if (rotate == RotateEnum.None)
+            if (rotate == RotateEnum.None || oRect.IsEmpty)
             {
                 base.OnResize(e);
                 return;
@@ -451,9 +457,9 @@ namespace Net.DrameVex
             base.OnPaint(e);
 
             System.Drawing.Graphics g = e.Graphics;
-            // The clip rectangle is the drawing area unless a rotation replaces it with the saved
-            // bounds.
-            Rectangle clrect = HandleRotation(g, e.ClipRectangle);
+            // The whole client area is the drawing area, even when only a part of it is repainted,
+            // unless a rotation replaces it with the saved bounds.
+            Rectangle clrect = HandleRotation(g, this.ClientRectangle);
             DrawBarcode(g, clrect); 
         }
 
@@ -889,20 +895,24 @@ namespace Net.DrameVex
                 float x = textWidth;
                 float height = (clrect.Height * 1440 / gp.DpiY) - descenderHeight;
 
+                Brush foreground = new SolidBrush(this.ForeColor);
+                Brush background = new SolidBrush(this.BackColor);
                 for (int i = 0; i < encData.Length; i++)
                 {
                     // In this pattern 'b' is one dark module and 'w' is one light module.
                     if (encData[i] == 'b')
                     {
-                        gp.FillRectangle(new SolidBrush(this.ForeColor), new Rectangle((int)x, 0, (int)curBarWidth, (int)height));
+                        gp.FillRectangle(foreground, new Rectangle((int)x, 0, (int)curBarWidth, (int)height));
                         x += (int)curBarWidth;
                     }
                     else if (encData[i] == 'w')
                     {
-                        gp.FillRectangle(new SolidBrush(this.BackColor), new Rectangle((int)x, 0, (int)curBarWidth, (int)height));
+                        gp.FillRectangle(background, new Rectangle((int)x, 0, (int)curBarWidth, (int)height));
                         x += (int)curBarWidth;
                     }
                 }
+                foreground.Dispose();
+                background.Dispose();
             }
             else if (barcodeType == BarcodeEnum.Code39 ||
                 barcodeType == BarcodeEnum.Code39ASCII ||

@@ -11,15 +11,15 @@ namespace Net.DrameVex.Barcode
     public class UCC
     {
         /// <summary>
-        /// Holds one entry per application identifier, filled by replace. Input with more than 8
-        /// identifiers does not fit these arrays.
+        /// Holds one entry per application identifier, filled by replace, which sizes them to the
+        /// identifiers it finds.
         /// </summary>
         private string[] aiset = new string[8];
         private string[] dataset = new string[8];
 
         /// <summary>
-        /// Only replace adds to this text. Each call appends the "(AI)data" pairs to what is
-        /// already stored.
+        /// Only replace writes this text. Each call starts it afresh and appends the "(AI)data"
+        /// pairs of its input.
         /// </summary>
         private string humanText;
         /// <summary>
@@ -548,10 +548,11 @@ namespace Net.DrameVex.Barcode
             int length = data.Length;
             int done = 0;
             int count = 0;
+            this.humanText = null;
             /////////////////////////////
-            int[] firstparenthesisloclist = new int[8];
-            int[] endparenthesisloclist = new int[8];
-            for (int y = 0; y < 8; y++)
+            int[] firstparenthesisloclist = new int[length];
+            int[] endparenthesisloclist = new int[length];
+            for (int y = 0; y < length; y++)
             {
                 firstparenthesisloclist[y] = -1;
                 endparenthesisloclist[y] = -1;
@@ -585,13 +586,15 @@ namespace Net.DrameVex.Barcode
                 }
             }
             // Input with no application identifiers is still prefixed with one FNC1. In that case
-            // humanText is not changed.
+            // humanText stays null.
             if (count == 0)
             {
                 sep = "";
                 sep = sep.Insert(0, ((char)fncvalue).ToString());
                 return sep + data;
             }
+            aiset = new string[count];
+            dataset = new string[count];
             for (int j = 0; j < count; j++)
             {
                 aiset[j] = "";

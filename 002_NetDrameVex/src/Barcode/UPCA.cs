@@ -35,7 +35,9 @@ namespace Net.DrameVex.Barcode
             for (int i = 0; i < length; i++)
             {
                 num = nData[i];
-                value = num;
+                // With hr == 1 the first digit comes as 158..167 and the check digit as 207..216;
+                // they take the bars of 48..57 and 97..106.
+                value = num >= 158 ? num - 110 : num;
 
                 switch (value)
                 {
@@ -157,6 +159,8 @@ namespace Net.DrameVex.Barcode
                     case 110:
                         break;
                     default:
+                        // The human-readable marks outside the guards have no bars.
+                        filter = "";
                         break;
                 }
                 encoded = encoded.Insert(encoded.Length, filter);
@@ -224,8 +228,8 @@ namespace Net.DrameVex.Barcode
             }
             if (hr == 1)
             {
-                finalData = (nData[0] - 15) + "[" + (nData[0] + 110) + nData.Substring(1, 5) + "-" + nData2.Substring(0, 5)
-                    + (nData2[5] - 49 + 159) + "]" + (nData2[5] - 49 - 15);
+                finalData = (char)(nData[0] - 15) + "[" + (char)(nData[0] + 110) + nData.Substring(1, 5) + "-" + nData2.Substring(0, 5)
+                    + (char)(nData2[5] - 49 + 159) + "]" + (char)(nData2[5] - 49 - 15);
             }
             else
             {

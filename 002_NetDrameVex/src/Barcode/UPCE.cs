@@ -166,6 +166,8 @@ namespace Net.DrameVex.Barcode
                         filter = "wwbwbbb";
                         break;
                     default:
+                        // The human-readable marks outside the guards have no bars.
+                        filter = "";
                         break;
                 }
                 encoded = encoded.Insert(encoded.Length, filter);

@@ -296,16 +296,25 @@ namespace Net.Dalrotia
 		public void SaveBarcodeAsImage(string filename, System.Drawing.Imaging.ImageFormat format, int width, int height)
 		{
 			// Same as the overload above, but with a given pixel size instead of the control's
-			// size. Width and height swap for 90 and 270.
+			// size. Width and height swap for 90 and 270, and for the drawing the given size stands
+			// in for the unrotated bounds, so the control keeps its own size and place.
 			Bitmap theBitMap=null;
+			Rectangle controlRect = oRect;
+			int controlRotated = fromRotated;
 			if (this.rotate == RotateEnum.Angle90 || this.rotate == RotateEnum.Angle270)
+			{
 				theBitMap = new Bitmap(height, width);
+				oRect = new Rectangle(Left, Top, width, height);
+				fromRotated = 1;
+			}
 			else
 				theBitMap = new Bitmap(width, height);
 
 			Graphics gp = Graphics.FromImage(theBitMap);
 			Rectangle tempRect = HandleRotation(gp, new Rectangle(0, 0, width, height));
 			DrawBarcode(gp, tempRect);
+			oRect = controlRect;
+			fromRotated = controlRotated;
 
 			if (format == System.Drawing.Imaging.ImageFormat.Jpeg)
 			{
@@ -345,7 +354,9 @@ namespace Net.Dalrotia
 			DrawBarcode(gp,tempRect);
 
 
+			gp.Dispose();
 			theBitMap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+			theBitMap.Dispose();
 			byte[] returnValue = ms.ToArray();
 			ms.Close();
 			return returnValue;
@@ -360,9 +371,9 @@ namespace Net.Dalrotia
 		protected override void OnPaint(PaintEventArgs e)
         {
 			base.OnPaint(e);
-			// The clip rectangle is used as the barcode area. HandleRotation may also resize and
-			// move the control during the paint.
-			Rectangle tempRect = this.HandleRotation(e.Graphics, e.ClipRectangle);
+			// The whole client area is the barcode area, even when only a part of it is
+			// repainted. HandleRotation may also resize and move the control during the paint.
+			Rectangle tempRect = this.HandleRotation(e.Graphics, this.ClientRectangle);
             this.DrawBarcode(e.Graphics, tempRect);
         }
 
@@ -655,6 +666,7 @@ namespace Net.Dalrotia
                         temptemp = (int)barWidth * 9;
                     gp.FillRectangle(MyBrush,
                        new Rectangle((int)barPos, 0, temptemp, (int)skipHeight));
+                    MyBrush.Dispose();
                     barPos += temptemp;
                 }
             }
@@ -1089,7 +1101,8 @@ namespace Net.Dalrotia
 					gp.DrawString(eanStr, myFont, foregroundBrush, new RectangleF((float)textX, (float)textY, (float)tempWidth, (float)textHeight2));
 				}
 			}
-
+			backgroundBrush.Dispose();
+			foregroundBrush.Dispose();
 		}
 		
 		private void DrawExtendedText(Graphics gp, 
