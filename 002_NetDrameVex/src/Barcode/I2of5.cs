@@ -45,7 +45,8 @@ namespace Net.DrameVex.Barcode
         /// Keeps the digits and puts a zero in front when the digits and the check digit would not
         /// pair up. Each pair is one font character as in Code 128 set C (value + 32, or + 132 from
         /// 95). As in Code93's font, 'Å' and 'Æ' draw the start and stop; with bearer 1, 'Ç' and
-        /// 'È' draw them framed by the bearer bars.
+        /// 'È' draw them framed by the bearer bars. ITF14's Bottom/Top bearers (bearer 0) come from
+        /// its own font, which Form1 picks for it.
         /// </summary>
         private string mcode(string data, int chk, int bearer)
         {
