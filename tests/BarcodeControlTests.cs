@@ -106,6 +106,24 @@ namespace Fenvibex.Tests
             form.Close();
         }
 
+        [Fact]
+        public void OtherControlTurnsAPostnetBy90()
+        {
+            Form form = new Form();
+            Net.Dalrotia.BarcodeControl control = new Net.Dalrotia.BarcodeControl();
+            control.BarcodeType = BarcodeEnum.POSTNET;
+            control.Data = "55555-1237";
+            form.Controls.Add(control);
+            form.Show();
+            control.Refresh();
+            Size flat = control.Size;
+            control.Rotation = Barcodes.RotateEnum.Angle90;
+            control.Refresh();
+            Application.DoEvents();
+            Assert.Equal(new Size(flat.Height, flat.Width), control.Size);
+            form.Close();
+        }
+
         /// <summary>
         /// Each image method of both versions, at 90 and 270, on a control never drawn and on one
         /// drawn on a shown form: the image is the 400x120 control turned, and it reads back.

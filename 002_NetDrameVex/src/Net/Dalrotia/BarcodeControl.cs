@@ -690,8 +690,12 @@ namespace Net.Dalrotia
                 // when human text is shown.
                 tempHeight = (int)(0.125 * gp.DpiY) + tempFont;
 
-                clrect = new Rectangle(0, 0, tempWidth, tempHeight);
-                this.SetClientSizeCore(tempWidth, tempHeight);
+                // At 90 and 270 the control keeps its turned size and the bars go in oRect.
+                if (this.rotate != RotateEnum.Angle90 && this.rotate != RotateEnum.Angle270)
+                {
+                    clrect = new Rectangle(0, 0, tempWidth, tempHeight);
+                    this.SetClientSizeCore(tempWidth, tempHeight);
+                }
                 // 28.8 units is 0.02 inch. A gap of 1.3 bar widths is 37.44 units, or 0.026 inch,
                 // which matches the width computed above.
                 barWidth = (float)28.8;
