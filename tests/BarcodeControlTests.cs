@@ -113,15 +113,48 @@ namespace Fenvibex.Tests
             Net.Dalrotia.BarcodeControl control = new Net.Dalrotia.BarcodeControl();
             control.BarcodeType = BarcodeEnum.POSTNET;
             control.Data = "55555-1237";
-            form.Controls.Add(control);
-            form.Show();
-            control.Refresh();
+            ShowOn(form, control);
             Size flat = control.Size;
             control.Rotation = Barcodes.RotateEnum.Angle90;
             control.Refresh();
             Application.DoEvents();
             Assert.Equal(new Size(flat.Height, flat.Width), control.Size);
             form.Close();
+        }
+
+        private const string Code128BData = "CODE 128B";
+
+        /// <summary>
+        /// A 400x120 control of either version with Code128B data at the given angle.
+        /// </summary>
+        private static UserControl Code128BControl(bool dalrotia, Barcodes.RotateEnum angle)
+        {
+            if (dalrotia)
+            {
+                Net.Dalrotia.BarcodeControl other = new Net.Dalrotia.BarcodeControl();
+                other.BarcodeType = BarcodeEnum.Code128B;
+                other.Data = Code128BData;
+                other.Rotation = angle;
+                other.Size = new Size(400, 120);
+                return other;
+            }
+            BarcodeControl control = new BarcodeControl();
+            control.BarcodeType = BarcodeEnum.Code128B;
+            control.Data = Code128BData;
+            control.Rotation = angle;
+            control.Size = new Size(400, 120);
+            return control;
+        }
+
+        /// <summary>
+        /// Shows the control on the form and lets it paint, as a form would before a save.
+        /// </summary>
+        private static void ShowOn(Form form, Control control)
+        {
+            form.Controls.Add(control);
+            form.Show();
+            control.Refresh();
+            Application.DoEvents();
         }
 
         /// <summary>
@@ -155,36 +188,14 @@ namespace Fenvibex.Tests
             for (int i = 0; i < saves.Length; i++)
             {
                 Form form = new Form();
-                UserControl control;
-                if (i < 3)
-                {
-                    BarcodeControl drameVex = new BarcodeControl();
-                    drameVex.BarcodeType = BarcodeEnum.Code128B;
-                    drameVex.Data = "NEVER DRAWN";
-                    drameVex.Rotation = angle;
-                    control = drameVex;
-                }
-                else
-                {
-                    Net.Dalrotia.BarcodeControl dalrotia = new Net.Dalrotia.BarcodeControl();
-                    dalrotia.BarcodeType = BarcodeEnum.Code128B;
-                    dalrotia.Data = "NEVER DRAWN";
-                    dalrotia.Rotation = angle;
-                    control = dalrotia;
-                }
-                control.Size = new Size(400, 120);
+                UserControl control = Code128BControl(i >= 3, angle);
                 if (drawn)
-                {
-                    form.Controls.Add(control);
-                    form.Show();
-                    control.Refresh();
-                    Application.DoEvents();
-                }
+                    ShowOn(form, control);
                 Bitmap bmp = saves[i](control);
                 form.Close();
                 Assert.Equal(new Size(120, 400), bmp.Size);
                 bmp.RotateFlip(angle == Barcodes.RotateEnum.Angle90 ? RotateFlipType.Rotate270FlipNone : RotateFlipType.Rotate90FlipNone);
-                Assert.Equal("NEVER DRAWN", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+                Assert.Equal(Code128BData, BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
             }
             System.IO.File.Delete(file);
         }
@@ -194,25 +205,6 @@ namespace Fenvibex.Tests
         {
             Assert.Equal(new UPCA().encode("03600029145", 0), new UPCA().encode("03600029145", 1));
             Assert.Equal(new UPCE().encode("425261", 0), new UPCE().encode("425261", 1));
-        }
-
-        private static UserControl Code128BControl(bool dalrotia, Barcodes.RotateEnum angle)
-        {
-            if (dalrotia)
-            {
-                Net.Dalrotia.BarcodeControl other = new Net.Dalrotia.BarcodeControl();
-                other.BarcodeType = BarcodeEnum.Code128B;
-                other.Data = "PART PAINT";
-                other.Rotation = angle;
-                other.Size = new Size(400, 120);
-                return other;
-            }
-            BarcodeControl control = new BarcodeControl();
-            control.BarcodeType = BarcodeEnum.Code128B;
-            control.Data = "PART PAINT";
-            control.Rotation = angle;
-            control.Size = new Size(400, 120);
-            return control;
         }
 
         /// <summary>
@@ -234,7 +226,7 @@ namespace Fenvibex.Tests
                 g.Clear(Color.White);
                 onPaint.Invoke(control, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 100, 30)) });
             }
-            Assert.Equal("PART PAINT", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+            Assert.Equal(Code128BData, BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
             control = Code128BControl(dalrotia, Barcodes.RotateEnum.Angle90);
             using (Graphics g = Graphics.FromImage(new Bitmap(120, 400)))
                 onPaint.Invoke(control, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 100, 30)) });
@@ -255,12 +247,7 @@ namespace Fenvibex.Tests
             Net.Dalrotia.BarcodeControl control = (Net.Dalrotia.BarcodeControl)Code128BControl(true, Barcodes.RotateEnum.Angle90);
             control.Location = new Point(200, 200);
             if (drawn)
-            {
-                form.Controls.Add(control);
-                form.Show();
-                control.Refresh();
-                Application.DoEvents();
-            }
+                ShowOn(form, control);
             Rectangle bounds = control.Bounds;
             control.SaveBarcodeAsImage(file, System.Drawing.Imaging.ImageFormat.Png, 300, 100);
             form.Close();
@@ -269,7 +256,7 @@ namespace Fenvibex.Tests
             System.IO.File.Delete(file);
             Assert.Equal(new Size(100, 300), bmp.Size);
             bmp.RotateFlip(RotateFlipType.Rotate270FlipNone);
-            Assert.Equal("PART PAINT", BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
+            Assert.Equal(Code128BData, BarcodeImage.Decode(bmp, BarcodeFormat.CODE_128));
         }
 
         [Theory]
