@@ -358,7 +358,6 @@ namespace Fenvibex
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
-			string strSymbol;
 			Symbol.Items.Add ("Code 39");
 			Symbol.Items.Add ("Code 39 Extended");
 			Symbol.Items.Add ("Code 128 Auto");
@@ -392,8 +391,7 @@ namespace Fenvibex
             
 			foreach (FontFamily f in families)
 			{
-				strSymbol = f.Name;
-				this.FontName.Items.Add(strSymbol.ToString());
+				this.FontName.Items.Add(f.Name);
 			}
 
 			// If Arial is not installed this is -1, which leaves no font selected.
@@ -1070,7 +1068,7 @@ namespace Fenvibex
 			float fFontSize = 8;
 			if (this.richTextBox1.SelectionFont != null)
 			{
-				strfont = this.richTextBox1.SelectionFont.FontFamily.Name.ToString();
+				strfont = this.richTextBox1.SelectionFont.FontFamily.Name;
 				// The cast drops any fraction, e.g. 26.5 becomes 26, so the text can match one of
 				// the whole-number size entries.
 				fFontSize = (int)this.richTextBox1.SelectionFont.Size;
