@@ -708,7 +708,7 @@ namespace Net.DrameVex
                     curBarWidth = 1;
 
                 float x = 0;
-                float Height = (float)(clrect.Height * 1440d / gp.DpiY);
+                float height = (float)(clrect.Height * 1440d / gp.DpiY);
 
                 if (barcodeType == BarcodeEnum.GS1DatabarTruncated)
                 {
@@ -718,7 +718,7 @@ namespace Net.DrameVex
                     // Truncated DataBar has a fixed height of 13 module widths plus the text line,
                     // whatever the control height is.
                     clrect = new Rectangle(0, 0, (int)(curBarWidth / 1440d * gp.DpiX * total), (int)(13 * (curBarWidth * gp.DpiX / 1440d) + humanTextHeight));
-                    Height = (float)(13 * curBarWidth + humanTextHeight * 1440d / gp.DpiX / 2);
+                    height = (float)(13 * curBarWidth + humanTextHeight * 1440d / gp.DpiX / 2);
                 }
 
                 SolidBrush s = null;
@@ -754,7 +754,7 @@ namespace Net.DrameVex
                     if (encData[i] == 'i' || encData[i] == 'I')
                         barsOffset = (int)curBarWidth * 9;
 
-                    gp.FillRectangle(s, new Rectangle((int)x, 0, barsOffset, (int)Height));
+                    gp.FillRectangle(s, new Rectangle((int)x, 0, barsOffset, (int)height));
                     x += barsOffset;
                 }
             }
@@ -789,7 +789,7 @@ namespace Net.DrameVex
                 }
 
                 // 28.8 twips is 0.02 inch, the POSTNET bar width.
-                curBarWidth = (float)28.8f;
+                curBarWidth = 28.8f;
                 float x1 = 0;
                 float heightInPoint = clrect.Height * 1440 / gp.DpiY;
                 float subHeight = heightInPoint - (float)((humanTextHeight * 1440d / gp.DpiY));
@@ -980,7 +980,7 @@ namespace Net.DrameVex
 
                 // A wide element is ratio x module width. For example, 2.5 x 31 twips = 77.5
                 // twips.
-                float wideBarWidth = (float)curBarWidth * 3;
+                float wideBarWidth = curBarWidth * 3;
                 if (barWidthRatio >= 2 && barWidthRatio <= 3)
                     wideBarWidth = (float)(curBarWidth * barWidthRatio);
 
@@ -1200,15 +1200,12 @@ namespace Net.DrameVex
             Brush background = new SolidBrush(this.BackColor);
             Brush foreground = new SolidBrush(this.ForeColor);
             float textWidth;
-            float textHeight;
             int x, height;
             int textX = 0, textY = 0;
 
             // Sizes are in twips because DrawBarcode set the page units before calling.
             SizeF s = gp.MeasureString(humanTextStr, textFont);
             textWidth = s.Width;
-            s = gp.MeasureString(humanTextStr, textFont);
-            textHeight = s.Height;
 
             x = (int)(clrect.Width * 1440d / gp.DpiX);
             height = (int)(this.Font.Height * 1440d / gp.DpiY);
@@ -1304,7 +1301,7 @@ namespace Net.DrameVex
                 gp.FillRectangle(backgroundBrush, new Rectangle(
                     0, textY, (int)textWidth, textHeight));
                 gp.DrawString(humanTextStr[0].ToString(), textFont,
-                    foregroundBrush, new RectangleF(textX, textY, textWidth, (int)textHeight));
+                    foregroundBrush, new RectangleF(textX, textY, textWidth, textHeight));
 
                 // Each of the 6 digits gets a 7-module cell (42 / 6). For example, 31 twips x 42 /
                 // 6 = 217 twips. The left group starts 3 modules after the leading digit.
@@ -1340,7 +1337,7 @@ namespace Net.DrameVex
                 gp.FillRectangle(backgroundBrush, new Rectangle(
                     0, textY, (int)x, textHeight));
                 gp.DrawString(humanTextStr[0].ToString(), textFont,
-                    foregroundBrush, new RectangleF(textX, textY, x, (int)textHeight));
+                    foregroundBrush, new RectangleF(textX, textY, x, textHeight));
 
                 // UPC-A digit groups hold 5 digits in 35 modules (7 per digit), starting 10
                 // modules after the leading digit.
@@ -1384,7 +1381,7 @@ namespace Net.DrameVex
                 gp.FillRectangle(backgroundBrush, new Rectangle(
                     0, textY, (int)textWidth, textHeight));
                 gp.DrawString(humanTextStr[0].ToString(), textFont,
-                    foregroundBrush, new RectangleF(textX, textY, textWidth, (int)textHeight));
+                    foregroundBrush, new RectangleF(textX, textY, textWidth, textHeight));
 
                 // UPC-E has 6 digits in 42 modules, starting 3 modules after the leading digit.
                 textWidth1 = (float)(((int)skipBarWidth * 42) / 6);
