@@ -74,7 +74,7 @@ namespace Net.Dalrotia
 			InitializeComponent();
 
 			this.data = "12345678";
-            this.Font = new System.Drawing.Font(new FontFamily("Times New Roman"), (float)12);
+            this.Font = new System.Drawing.Font(new FontFamily("Times New Roman"), 12);
 			this.BackColor = System.Drawing.Color.White;
 			this.ForeColor = System.Drawing.Color.Black;
 			this.TextAlignment = TextAlignmentEnum.Center;
@@ -415,9 +415,9 @@ namespace Net.Dalrotia
 				// point (x, y) to (H - y, x). H is the original height in 1/1440 inch. A W by H
 				// barcode therefore fills the H by W surface, and its top-left corner lands at the
 				// top-right.
-				rotationMatrix.RotateAt(90,new PointF((float)(0D),
+				rotationMatrix.RotateAt(90,new PointF(0,
 					(float)(0D + ((double)oRect.Height) * 1440 / gp.DpiY)));
-				rotationMatrix.Translate((float)(0F),(float)(0D - ((double)oRect.Height) * 1440 / gp.DpiY),MatrixOrder.Append);
+				rotationMatrix.Translate(0,(float)(0D - ((double)oRect.Height) * 1440 / gp.DpiY),MatrixOrder.Append);
 				gp.Transform = rotationMatrix;
 
 				RestoreUnits(gp);
@@ -437,7 +437,7 @@ namespace Net.Dalrotia
 				// point (x, y) to (y, W - x). W and H are the original width and height in 1/1440
 				// inch. The barcode's top-left corner lands at the bottom-left of the H by W
 				// surface.
-				rotationMatrix.RotateAt(270,new PointF((float)(0D),
+				rotationMatrix.RotateAt(270,new PointF(0,
 					(float)(0D + ((double)oRect.Height) * 1440 / gp.DpiY)));
 				rotationMatrix.Translate((float)(0D + (double)(oRect.Height) * 1440 / gp.DpiY),
 					(float)(0D + ((double)oRect.Width) * 1440 / gp.DpiX - ((double)oRect.Height) * 1440 / gp.DpiY),
@@ -466,7 +466,7 @@ namespace Net.Dalrotia
 					// Rotating 180 degrees about (0, H) and then shifting by (W, -H) maps (x, y)
 					// to (W - x, H - y). It uses the size kept in oRect because the control has
 					// just been resized back to it.
-					rotationMatrix.RotateAt(180,new PointF((float)(0D),
+					rotationMatrix.RotateAt(180,new PointF(0,
 						(float)(0D + ((double)oRect.Height) * 1440 / gp.DpiY)));
 					rotationMatrix.Translate((float)(0D + (double)(oRect.Width) * 1440 / gp.DpiX),
 						(float)(0D - ((double)oRect.Height) * 1440 / gp.DpiY),MatrixOrder.Append);
@@ -485,7 +485,7 @@ namespace Net.Dalrotia
 				// This is the same 180-degree mapping, (x, y) to (W - x, H - y). It is measured
 				// from the given rectangle because no 90 or 270 turn has changed the control's
 				// size.
-				rotationMatrix.RotateAt(180,new PointF((float)(0D),
+				rotationMatrix.RotateAt(180,new PointF(0,
 					(float)(0D + ((double)clrect.Height) * 1440 / gp.DpiY)));
 				rotationMatrix.Translate((float)(0D + (double)(clrect.Width) * 1440 / gp.DpiX),
 					(float)(0D - ((double)clrect.Height) * 1440 / gp.DpiY),MatrixOrder.Append);
@@ -513,7 +513,7 @@ namespace Net.Dalrotia
 			// With PageUnit Point and PageScale 0.05 one page unit is 1/20 point, which is 1/1440
 			// inch. That is why every pixel size elsewhere is multiplied by 1440 and divided by
 			// the DPI. At 96 DPI a 198-pixel width becomes 198 * 1440 / 96 = 2970 units.
-			gp.PageScale = (float).05;
+			gp.PageScale = .05f;
 		}
 
 		private void RestoreUnits(Graphics gp)
@@ -634,7 +634,7 @@ namespace Net.Dalrotia
                 {
                     // Uppercase letters draw in the foreground colour and lowercase letters in the
                     // background. Any other character gets width zero and draws nothing.
-                    int temptemp = 0;
+                    int elementWidth = 0;
                     // Check whether brush is black or white
                     if (tempdata[i] == 'A' || tempdata[i] == 'B' || tempdata[i] == 'C' || tempdata[i] == 'D'
                         || tempdata[i] == 'E' || tempdata[i] == 'F' || tempdata[i] == 'G' || tempdata[i] == 'H'
@@ -647,27 +647,27 @@ namespace Net.Dalrotia
                     // the runs stay on integer positions. As a result, the symbol can end slightly
                     // short of the right edge.
                     if (tempdata[i] == 'a' || tempdata[i] == 'A')
-                        temptemp = (int)barWidth;
+                        elementWidth = (int)barWidth;
                     if (tempdata[i] == 'b' || tempdata[i] == 'B')
-                        temptemp = (int)barWidth * 2;
+                        elementWidth = (int)barWidth * 2;
                     if (tempdata[i] == 'c' || tempdata[i] == 'C')
-                        temptemp = (int)barWidth * 3;
+                        elementWidth = (int)barWidth * 3;
                     if (tempdata[i] == 'd' || tempdata[i] == 'D')
-                        temptemp = (int)barWidth * 4;
+                        elementWidth = (int)barWidth * 4;
                     if (tempdata[i] == 'e' || tempdata[i] == 'E')
-                        temptemp = (int)barWidth * 5;
+                        elementWidth = (int)barWidth * 5;
                     if (tempdata[i] == 'f' || tempdata[i] == 'F')
-                        temptemp = (int)barWidth * 6;
+                        elementWidth = (int)barWidth * 6;
                     if (tempdata[i] == 'g' || tempdata[i] == 'G')
-                        temptemp = (int)barWidth * 7;
+                        elementWidth = (int)barWidth * 7;
                     if (tempdata[i] == 'h' || tempdata[i] == 'H')
-                        temptemp = (int)barWidth * 8;
+                        elementWidth = (int)barWidth * 8;
                     if (tempdata[i] == 'i' || tempdata[i] == 'I')
-                        temptemp = (int)barWidth * 9;
+                        elementWidth = (int)barWidth * 9;
                     gp.FillRectangle(MyBrush,
-                       new Rectangle((int)barPos, 0, temptemp, (int)skipHeight));
+                       new Rectangle((int)barPos, 0, elementWidth, (int)skipHeight));
                     MyBrush.Dispose();
-                    barPos += temptemp;
+                    barPos += elementWidth;
                 }
             }
             else if (this.barcodeType == BarcodeEnum.POSTNET)
@@ -678,17 +678,17 @@ namespace Net.Dalrotia
                 // 96 = 227 pixels.
                 int tempWidth = (int)(((tempHumanText.Length * 5) * 0.02 + (tempHumanText.Length * 5) * 0.026 + 0.040 + 0.026) * gp.DpiX);
                 int tempHeight = 0;
-                int tempFont = 0;
+                int fontHeight = 0;
                 int textHeight = 0;
                 if (this.HumanText == YesNoEnum.Yes)
                 {
-                    tempFont = this.Font.Height;
+                    fontHeight = this.Font.Height;
                     if (this.TextLocation == TextLocationEnum.Top)
-                        textHeight = tempFont;
+                        textHeight = fontHeight;
                 }
                 // Bars are 0.125 inch high, which is 12 pixels at 96 DPI. The font height is added
                 // when human text is shown.
-                tempHeight = (int)(0.125 * gp.DpiY) + tempFont;
+                tempHeight = (int)(0.125 * gp.DpiY) + fontHeight;
 
                 // At 90 and 270 the control keeps its turned size and the bars go in oRect.
                 if (this.rotate != RotateEnum.Angle90 && this.rotate != RotateEnum.Angle270)
@@ -698,10 +698,10 @@ namespace Net.Dalrotia
                 }
                 // 28.8 units is 0.02 inch. A gap of 1.3 bar widths is 37.44 units, or 0.026 inch,
                 // which matches the width computed above.
-                barWidth = (float)28.8;
-                barPos = (double)0;
+                barWidth = 28.8f;
+                barPos = 0;
                 skipHeight = (float)(clrect.Height * 1440 / gp.DpiY);
-                float barHeight = skipHeight - (float)(tempFont * 1440D / gp.DpiY);
+                float barHeight = skipHeight - (float)(fontHeight * 1440D / gp.DpiY);
                 // 'b' is a full-height bar. 'i' is a short bar at 40 percent of barHeight, sitting
                 // at the bottom of the bar band and pushed down by the text line when the text is
                 // on top. 's' is a gap.
@@ -750,7 +750,7 @@ namespace Net.Dalrotia
 						if (this.BarcodeType == BarcodeEnum.EAN8)
 							textWidth=(0);
 						else
-							textWidth= (float) (gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Width);
+							textWidth= gp.MeasureString(firstChar.ToString(), TwipsFont(gp)).Width;
 
 						if (this.BarcodeType == BarcodeEnum.UPCA || this.BarcodeType == BarcodeEnum.UPCE)
 							remWidth=textWidth;
@@ -836,13 +836,13 @@ namespace Net.Dalrotia
 				}
 
 				
-				int iMyVar = 0;
+				int iBackground = 0;
 				for (i = 0; i < tempdata.Length; i++)
 				{
 					// Elements alternate between foreground and background, starting with
 					// foreground. The colour flips after every character, including one that draws
 					// nothing.
-					if (iMyVar == 0)
+					if (iBackground == 0)
 						MyBrush = new SolidBrush(this.ForeColor);
 					else
 						MyBrush = new SolidBrush(this.BackColor);
@@ -859,8 +859,8 @@ namespace Net.Dalrotia
 							new Rectangle((int)barPos, 0, (3 * (int)barWidth), (int)(clrect.Height * 1440 / gp.DpiY)));
 						barPos += (3 * (int)barWidth);
 					}
-					if (iMyVar == 0) iMyVar = 1;
-					else iMyVar = 0;
+					if (iBackground == 0) iBackground = 1;
+					else iBackground = 0;
 				}
 			}
 
@@ -1011,10 +1011,7 @@ namespace Net.Dalrotia
 			Brush foregroundBrush = new SolidBrush(this.ForeColor);
 
 			float textWidth;
-			textWidth= (float)(gp.MeasureString(humanTextStr, myFont)).Width;
-
-			float textHeight;
-			textHeight= (float)(gp.MeasureString(humanTextStr, myFont)).Height;
+			textWidth= gp.MeasureString(humanTextStr, myFont).Width;
 
 			int tempWidth=(int) (clrect.Width * 1440 / gp.DpiX);
 			int textHeight2=(int) (this.Font.Height *  1440 / gp.DpiY);
@@ -1063,18 +1060,18 @@ namespace Net.Dalrotia
 					else
 					{
 						gp.FillRectangle(backgroundBrush, new Rectangle(0, textY, tempWidth, textHeight2));
-						gp.DrawString(humanTextStr, myFont, foregroundBrush, new RectangleF((float)textX, (float)textY, (float)tempWidth, (float)textHeight2));
+						gp.DrawString(humanTextStr, myFont, foregroundBrush, new RectangleF(textX, textY, tempWidth, textHeight2));
 					}
 				}
 				else
 				{
 					gp.FillRectangle(backgroundBrush, new Rectangle(0, textY, tempWidth, textHeight2));
-					gp.DrawString(humanTextStr, myFont, foregroundBrush, new RectangleF((float)textX, (float)textY, (float)tempWidth, (float)textHeight2));
+					gp.DrawString(humanTextStr, myFont, foregroundBrush, new RectangleF(textX, textY, tempWidth, textHeight2));
 				}
 				// For EAN13 with ISBN, ISBN13 or ISSN, the standard text goes on the opposite side.
 				if (this.BarcodeType == BarcodeEnum.EAN13 && this.EANStandards != EANStandardsEnum.None)
 				{
-					 textWidth = (float) gp.MeasureString(eanStr, myFont).Width;
+					 textWidth = gp.MeasureString(eanStr, myFont).Width;
 
 					if (this.TextAlignment == TextAlignmentEnum.Left)
 					{
@@ -1101,8 +1098,8 @@ namespace Net.Dalrotia
 						textY = (int)(clrect.Height * 1440 / gp.DpiY - textHeight2);
 					}
 
-					gp.FillRectangle(backgroundBrush, new Rectangle((int)0, textY, tempWidth, textHeight2));
-					gp.DrawString(eanStr, myFont, foregroundBrush, new RectangleF((float)textX, (float)textY, (float)tempWidth, (float)textHeight2));
+					gp.FillRectangle(backgroundBrush, new Rectangle(0, textY, tempWidth, textHeight2));
+					gp.DrawString(eanStr, myFont, foregroundBrush, new RectangleF(textX, textY, tempWidth, textHeight2));
 				}
 			}
 			backgroundBrush.Dispose();
@@ -1174,7 +1171,7 @@ namespace Net.Dalrotia
 			}
 			else if (this.BarcodeType == BarcodeEnum.UPCA)
 			{
-				firstExtraStringLength1 = (float)(gp.MeasureString(humanTextStr[0].ToString(), textFont).Width);
+				firstExtraStringLength1 = gp.MeasureString(humanTextStr[0].ToString(), textFont).Width;
 				gp.FillRectangle(backgroundBrush,
 					new Rectangle(0, textY, (int)firstExtraStringLength1, textHeight));
 				gp.DrawString(humanTextStr[0].ToString(), textFont, foregroundBrush,
