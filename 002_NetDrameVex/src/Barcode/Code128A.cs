@@ -497,15 +497,15 @@ namespace Net.DrameVex.Barcode
     private string mcode(string data)
     {
      string checksum = "";
-     string quantumBarcode = "";
+     string code = "";
     
      // A null data argument throws here when its Length is read.
      data = filterInput(data);
-     int filedatalen = data.Length;
+     int dataLength = data.Length;
      // Keeps at most 254 data characters, so the result of mcode is at most 254 + 3 symbols:
      // start, check and stop.
-     if ( filedatalen > 256 - 2 )
-	data = data.Remove (256 - 2, filedatalen - (256 - 2));
+     if ( dataLength > 256 - 2 )
+	data = data.Remove (256 - 2, dataLength - (256 - 2));
      
      // The checksum is taken from the filtered, truncated data and before any substitution of
      // humanText, so it always matches the symbols encoded below.
@@ -516,21 +516,21 @@ namespace Net.DrameVex.Barcode
      Substitute sb = new Substitute();
      // humanText is overwritten on every call, and getHumanText returns null until encode has run
      // once.
-     humanText = sb.SubstitueCharacters(humanText);
+     humanText = sb.SubstituteCharacters(humanText);
      
      for(int i = 0; i < data.Length; i++)
      {
 	char c = data[i];
-	quantumBarcode = quantumBarcode.Insert (quantumBarcode.Length, translateCharacter (c).ToString ());
+	code = code.Insert (code.Length, translateCharacter (c).ToString ());
      }
-     quantumBarcode = quantumBarcode + checksum;
+     code = code + checksum;
      // Code 235 maps to value 103 (Start A) and code 238 maps to value 106 (Stop) through
      // getCode128AutoValue.
      char start = (char)235;
      char end = (char)238;
     
-    quantumBarcode = start.ToString() + quantumBarcode + end.ToString();
-    return quantumBarcode;
+    code = start.ToString() + code + end.ToString();
+    return code;
     }
     public string getHumanText()
     {
@@ -565,7 +565,7 @@ namespace Net.DrameVex.Barcode
   }
   private char translateCharacter(char inputchar)
   {
-	int returnvalue = (int)inputchar;
+	int returnvalue = inputchar;
 	// Control codes 0..30 move to 96..126 and 31 moves to 227, so that getCode128AutoValue gives
 	// them symbol values 64..95. For example NUL (0) becomes 96 and then value 64. Codes 32..95
 	// pass through unchanged and end up as values 0..63.
@@ -595,9 +595,9 @@ namespace Net.DrameVex.Barcode
 	//From table given here: http://www.barcodeisland.com/code128.phtml
 	int returnvalue = 0;
 	if(inputchar <= 31 && inputchar >= 0)
-	   returnvalue = (int)inputchar + 64;
+	   returnvalue = inputchar + 64;
 	else if(inputchar <= 95 && inputchar >= 32)
-	   returnvalue = (int)inputchar - 32;
+	   returnvalue = inputchar - 32;
 	else
 	  returnvalue = -1;
 	return returnvalue;
@@ -614,7 +614,7 @@ namespace Net.DrameVex.Barcode
      for(int i = 0; i < len; i++)
      {
         c= data[i];
-        int j = (int)c;
+        int j = c;
         //takes out non valid characters incrementally
         if(j >=  0 && j <=  95 )
            processeddata = processeddata.Insert (processeddata.Length , c.ToString ());

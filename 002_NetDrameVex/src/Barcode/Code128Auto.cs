@@ -22,7 +22,7 @@ namespace Net.DrameVex.Barcode
         private string mcode(string data)
         {
             UCC ucc = new UCC();
-            humanText = new Substitute().SubstitueCharacters(ucc.filterInput(data));
+            humanText = new Substitute().SubstituteCharacters(ucc.filterInput(data));
             return ucc.mcode(data, 0);
         }
 

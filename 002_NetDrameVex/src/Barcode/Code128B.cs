@@ -38,7 +38,7 @@ namespace Net.DrameVex.Barcode
                     code = code + ucc.getCode128CCharacter(data[i] - 32);
                 }
             }
-            humanText = new Substitute().SubstitueCharacters(filtered);
+            humanText = new Substitute().SubstituteCharacters(filtered);
             return (char)236 + code + ucc.getCode128CCharacter(sum % 103) + (char)238;
         }
 

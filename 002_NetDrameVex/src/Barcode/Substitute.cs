@@ -10,7 +10,7 @@ namespace Net.DrameVex.Barcode
         /// Control characters (0-31) and DEL (127) have no printable form, so each one is shown as
         /// a space. For example "AB\tC" gives "AB C".
         /// </summary>
-        public string SubstitueCharacters(string text)
+        public string SubstituteCharacters(string text)
         {
             string result = "";
             for (int i = 0; i < text.Length; i++)
