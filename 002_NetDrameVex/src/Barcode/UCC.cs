@@ -68,12 +68,12 @@ namespace Net.DrameVex.Barcode
         /// <summary>
         /// This method is called when we need to encode UCC_128.
         /// There is an expected format for the input data string. 
-        /// Exampple input : (10)ABC(15)324(20)123(10)1234
+        /// Example input : (10)ABC(15)324(20)123(10)1234
         /// Characters inside brackets represent the application identifier. This is used to differentiate two datasets,
         /// 
         /// </summary>
         /// <param name="data">Specify the data you want to encode in UCC_128 format</param>
-        /// <returns>Encoded barcode betwwen start and stop characters UCC_128</returns>
+        /// <returns>Encoded barcode between start and stop characters UCC_128</returns>
         /// 
         public string encode(string data)
         {
@@ -441,7 +441,7 @@ namespace Net.DrameVex.Barcode
         /// This method is called to generate Code128 ABC format encoded values.
         /// These values are processed so that Code128 -C will be used to store numbers. At least 8 numbers together.
         /// Code128 -A or B will be used to store characters.
-        /// Exampple input : (10)ABC(15)324(20)123(10)12345
+        /// Example input : (10)ABC(15)324(20)123(10)12345
         /// Characters inside brackets represent the application identifier. This is used to differentiate two datasets,
         /// 
         /// </summary>
@@ -559,30 +559,30 @@ namespace Net.DrameVex.Barcode
             }
             // Records the position of each "(" and the first ")" after it. The scan then goes on
             // past that ")", so parentheses do not nest.
-            for (int processx = 0; processx < length; processx++)
+            for (int open = 0; open < length; open++)
             {
-                char process = data[processx];
-                if (process == '(')
+                char ch = data[open];
+                if (ch == '(')
                 {
-                    int process1 = processx + 1;
+                    int close = open + 1;
                     int process2 = 0;
                     int flag = 0;
-                    while (process1 < length && flag == 0)
+                    while (close < length && flag == 0)
                     {
-                        char process3 = data[process1];
-                        if (process3 == ')')
+                        char next = data[close];
+                        if (next == ')')
                         {
-                            firstparenthesisloclist[count] = processx;
-                            endparenthesisloclist[count] = process1;
+                            firstparenthesisloclist[count] = open;
+                            endparenthesisloclist[count] = close;
                             count++;
                             flag = 1;
                         }
                         if (flag == 0)
                         {
-                            process1++;
+                            close++;
                         }
                     }
-                    processx = process1;
+                    open = close;
                 }
             }
             // Input with no application identifiers is still prefixed with one FNC1. In that case
@@ -679,12 +679,12 @@ namespace Net.DrameVex.Barcode
             int length = data.Length;
             for (int y = 0; y < length; y++)
             {
-                char process = data[y];
-                if (process <= '9' && process >= '0')
+                char c = data[y];
+                if (c <= '9' && c >= '0')
                 {
                     count = count + 1;
                 }
-                else if (process == (char)234)
+                else if (c == (char)234)
                 {
                     if ((count % 2) == 1)
                     {
@@ -712,11 +712,11 @@ namespace Net.DrameVex.Barcode
             int returnvalue = 0;
             if ((inputchar <= 31 && inputchar >= 0))
             {
-                returnvalue = ((int)inputchar) + 64;
+                returnvalue = inputchar + 64;
             }
             else if (inputchar <= 127 && inputchar >= 32)
             {
-                returnvalue = ((int)inputchar) - 32;
+                returnvalue = inputchar - 32;
             }
             else if (inputchar == 230)
             {
@@ -738,7 +738,7 @@ namespace Net.DrameVex.Barcode
             // Char 230 is the shift character (value 98). It makes the next character be read in
             // Code A.
             string strResult = "";
-            char fnctoaddb = (char)230;
+            char shift = (char)230;
             int length = data.Length;
             m_x = 0;
             while (m_x < data.Length)
@@ -750,7 +750,7 @@ namespace Net.DrameVex.Barcode
                 // Char 31 would become 127, which is no font character, so it takes 227 (value 95).
                 if (ic <= 31 && ic >= 0)
                 {
-                    strResult = strResult.Insert(strResult.Length, fnctoaddb.ToString());
+                    strResult = strResult.Insert(strResult.Length, shift.ToString());
                     c = (char)(ic == 31 ? 227 : c + 96);
                     strResult = strResult.Insert(strResult.Length, c.ToString());
                 }
@@ -788,7 +788,7 @@ namespace Net.DrameVex.Barcode
         /// </summary>
         private string generateCheckDigitAB(string data)
         {
-            int checkdigit = 104;
+            int sum = 104;
             int multiplier = 1;
             int charvalue = 0;
             int valuetocheck = -1;
@@ -813,18 +813,18 @@ namespace Net.DrameVex.Barcode
                     // Value 99 is the switch to Code C and value 100 is the switch back to Code B.
                     // Both are added to the sum like data characters.
                     value = 99;
-                    checkdigit = checkdigit + value * multiplier;
+                    sum = sum + value * multiplier;
                     multiplier++;
                     while (i < end)
                     {
                         s = int.Parse(data.Substring(i, 2));
-                        checkdigit = checkdigit + s * multiplier;
+                        sum = sum + s * multiplier;
                         i = i + 2;
                         multiplier++;
 
                     }
                     value = 100;
-                    checkdigit = checkdigit + value * multiplier;
+                    sum = sum + value * multiplier;
                     multiplier++;
                 }
                 else
@@ -833,19 +833,19 @@ namespace Net.DrameVex.Barcode
                     {
                         // FNC1 has value 102.
                         s = 102;
-                        checkdigit = checkdigit + s * multiplier;
+                        sum = sum + s * multiplier;
                     }
                     else
                     {
-                        s = (int)data[i];
+                        s = data[i];
                         // A control character follows the shift that getAutoSwitchingAB puts
                         // before it, and that shift takes a weight of its own.
                         if (s <= 31)
                         {
-                            checkdigit = checkdigit + 98 * multiplier;
+                            sum = sum + 98 * multiplier;
                             multiplier++;
                         }
-                        checkdigit = checkdigit + getCode128ABValue((char)(s)) * multiplier;
+                        sum = sum + getCode128ABValue((char)(s)) * multiplier;
                     }
                     i = i + 1;
                     multiplier++;
@@ -853,7 +853,7 @@ namespace Net.DrameVex.Barcode
             }
             // For example, a start of 104 followed by "A" (value 33) at weight 1 gives 137. 137
             // mod 103 = 34, which is font character 66 ('B').
-            valuetocheck = checkdigit % 103;
+            valuetocheck = sum % 103;
             returnvalue = getCode128ABCharacter(valuetocheck).ToString();
             return returnvalue;
         }
@@ -867,7 +867,7 @@ namespace Net.DrameVex.Barcode
         {
             // Weights start at 1 after the Code C start value 105. For example, 105 plus FNC1
             // (102×1) plus "12" (12×2) gives 231. 231 mod 103 = 25, which is font character 57.
-            int checkdigit = 105;
+            int sum = 105;
             int charvalue = 0;
             int valuetocheck = -1;
             string returnvalue = "";
@@ -885,7 +885,7 @@ namespace Net.DrameVex.Barcode
                 if (data[i] == 234)
                 {
                     charvalue = 102;
-                    checkdigit = checkdigit + charvalue * multiplier;
+                    sum = sum + charvalue * multiplier;
                     i = i + 1;
                     multiplier++;
                     flag = 1;
@@ -893,12 +893,12 @@ namespace Net.DrameVex.Barcode
                 if (flag == 0)
                 {
                     charvalue = int.Parse(data.Substring(i, 2));
-                    checkdigit = checkdigit + charvalue * multiplier;
+                    sum = sum + charvalue * multiplier;
                     i = i + 2;
                     multiplier++;
                 }
             }
-            valuetocheck = checkdigit % 103;
+            valuetocheck = sum % 103;
             returnvalue = getCode128CCharacter(valuetocheck).ToString();
             return returnvalue;
         }
@@ -959,7 +959,7 @@ namespace Net.DrameVex.Barcode
             for (int i = 0; i < length; i++)
             {
                 char c = data[i];
-                int ic = (int)c;
+                int ic = c;
 
                 if (ic <= 127 && ic >= 0)
                 {
