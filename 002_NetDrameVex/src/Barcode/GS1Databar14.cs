@@ -15,7 +15,7 @@ namespace Net.DrameVex.Barcode
         private int[] results3odd = new int[4], results3even = new int[4], results4odd = new int[4];
         private int[] results4even = new int[4];
 
-        // GS1 Datbar-14 SymbolCharacter Width values for variables n = 16, r = 4
+        // GS1 Databar-14 SymbolCharacter Width values for variables n = 16, r = 4
         private static int[,] WIDTH16_4_0 = new int[,] {
 			{ 0,    160,   1,  4, 4, 1, 0 },
             { 161,  960,  10,  6, 4, 3, 0 },
@@ -33,7 +33,7 @@ namespace Net.DrameVex.Barcode
 			{ 2715, 2840, 126,  4, 4, 1, 1 }
 		};
 
-        // GS1 Datbar-14 SymbolCharacter Width values for variables n = 15, r = 4
+        // GS1 Databar-14 SymbolCharacter Width values for variables n = 15, r = 4
         private static int[,] WIDTH15_4_0 = new int[,]
 		{
 			{ 0,   335 ,  4, 10, 4, 7, 1 },
@@ -96,7 +96,7 @@ namespace Net.DrameVex.Barcode
             String filteredinput = filterInput(data);
             int length = filteredinput.Length;
             Int64 dataval = 0;
-            Int64 v16, v15_4, v15_3, v16_2, v16_3, g_sum, val;
+            Int64 leftHalf, char1, char2, char3, char4, g_sum, val;
             int finderPattern1 = 0, finderPattern2 = 0;
 
             int n, i;
@@ -143,41 +143,41 @@ namespace Net.DrameVex.Barcode
             // characters. The outer characters use 1597 values each, and that quotient goes to the
             // n=16 tables.
             g_sum = 0;
-            v16 = dataval / 4537077;
-            Int64 val3 = dataval % 4537077;
-            v15_4 = v16 / 1597;
-            v15_3 = v16 % 1597;
-            v16_2 = val3 / 1597;
-            v16_3 = val3 % 1597;
+            leftHalf = dataval / 4537077;
+            Int64 rightHalf = dataval % 4537077;
+            char1 = leftHalf / 1597;
+            char2 = leftHalf % 1597;
+            char3 = rightHalf / 1597;
+            char4 = rightHalf % 1597;
 
             // The odd and even element widths of each character are taken from the same value. The
             // table's divisor (/ for one set, % for the other) separates them.
-            getGS1widths(v15_4, 1, 16, widthsodd);
-            getGS1widths(v15_4, 0, 16, widthseven);
+            getGS1widths(char1, 1, 16, widthsodd);
+            getGS1widths(char1, 0, 16, widthseven);
             for (i = 0; i < 4; i++)
             {
                 results1odd[i] = widthsodd[i];
                 results1even[i] = widthseven[i];
                 g_sum = g_sum + CHECKSUM[0, i * 2] * widthsodd[i] + CHECKSUM[0, i * 2 + 1] * widthseven[i];
             }
-            getGS1widths(v15_3, 1, 15, widthsodd);
-            getGS1widths(v15_3, 0, 15, widthseven);
+            getGS1widths(char2, 1, 15, widthsodd);
+            getGS1widths(char2, 0, 15, widthseven);
             for (i = 0; i < 4; i++)
             {
                 results2odd[i] = widthsodd[i];
                 results2even[i] = widthseven[i];
                 g_sum = g_sum + CHECKSUM[1, i * 2] * widthsodd[i] + CHECKSUM[1, i * 2 + 1] * widthseven[i];
             }
-            getGS1widths(v16_2, 1, 16, widthsodd);
-            getGS1widths(v16_2, 0, 16, widthseven);
+            getGS1widths(char3, 1, 16, widthsodd);
+            getGS1widths(char3, 0, 16, widthseven);
             for (i = 0; i < 4; i++)
             {
                 results3odd[i] = widthsodd[i];
                 results3even[i] = widthseven[i];
                 g_sum = g_sum + CHECKSUM[2, i * 2] * widthsodd[i] + CHECKSUM[2, i * 2 + 1] * widthseven[i];
             }
-            getGS1widths(v16_3, 1, 15, widthsodd);
-            getGS1widths(v16_3, 0, 15, widthseven);
+            getGS1widths(char4, 1, 15, widthsodd);
+            getGS1widths(char4, 0, 15, widthseven);
             for (i = 0; i < 4; i++)
             {
                 results4odd[i] = widthsodd[i];
@@ -189,11 +189,11 @@ namespace Net.DrameVex.Barcode
             // example, 70 becomes 71 and then 72 + 1 = 73, giving finders 8 and 1.
             val = g_sum % 79;
 
-            Int64 val2 = val;
-            if (val2 >= 8) val2++;
-            if (val2 >= 72) val2++;
-            finderPattern1 = (int)(val2 / 9);
-            finderPattern2 = (int)(val2 % 9);
+            Int64 finderPair = val;
+            if (finderPair >= 8) finderPair++;
+            if (finderPair >= 72) finderPair++;
+            finderPattern1 = (int)(finderPair / 9);
+            finderPattern2 = (int)(finderPair % 9);
 
             // The width string starts with guard "11" and ends with "11". The right-hand
             // characters and the second finder are written in reverse order, so the row reads
@@ -233,21 +233,21 @@ namespace Net.DrameVex.Barcode
         internal String toElements(String result)
         {
             String newresult = "";
-            int lcv = 0;
+            int parity = 0;
             // Width digits alternate between two character ranges. The first of each pair adds 48
             // ('3' becomes 'c'), the second adds 16 ('3' becomes 'C'), so the font can tell the
             // two apart.
             for (int i = 0; i < result.Length; i++)
             {
-                if(lcv == 0) 
+                if(parity == 0) 
                 { 
                     newresult += (char)(result[i] + '0') + ""; 
-                    lcv = 1; 
+                    parity = 1; 
                 }
                 else
                 {
                     newresult += (char)(result[i] + 16) + "";
-                    lcv = 0;
+                    parity = 0;
                 }
             }
             return newresult;
@@ -315,7 +315,7 @@ namespace Net.DrameVex.Barcode
         internal void getGS1widths(Int64 val, int n, int elements, int maxWidth, int noNarrow, int[] widths)
         {
             int bar;
-            Int64 elmWith;
+            Int64 elmWidth;
             Int64 mxwElement;
             Int64 subVal, lessVal;
             int narrowMask = 0;
@@ -324,26 +324,26 @@ namespace Net.DrameVex.Barcode
             {
                 // Tries widths 1, 2, ... for the current element. The loop stops when val goes
                 // negative, meaning the count of patterns for this width contains the value.
-                for (elmWith = 1, narrowMask |= (1 << bar); ; elmWith++, narrowMask &= ~(1 << bar))
+                for (elmWidth = 1, narrowMask |= (1 << bar); ; elmWidth++, narrowMask &= ~(1 << bar))
                 {
-                    subVal = combins(n - (int)elmWith - 1, elements - bar - 2);
+                    subVal = combins(n - (int)elmWidth - 1, elements - bar - 2);
                     // The narrowMask bit for this element is set only while the width is 1. The
                     // mask stays 0 only if every earlier element was wider than 1, and then
                     // narrow-free completions are subtracted.
-                    if (noNarrow == 0 && narrowMask == 0 && n - elmWith - (elements - bar - 1) >= (elements - bar - 1))
+                    if (noNarrow == 0 && narrowMask == 0 && n - elmWidth - (elements - bar - 1) >= (elements - bar - 1))
                     {
-                        subVal -= combins((int)(n - elmWith - (elements - bar)), elements - bar - 2);
+                        subVal -= combins((int)(n - elmWidth - (elements - bar)), elements - bar - 2);
                     }
                     if (elements - bar - 1 > 1)
                     {
                         lessVal = 0;
-                        for (mxwElement = n - elmWith - (elements - bar - 2); mxwElement > maxWidth; mxwElement--)
+                        for (mxwElement = n - elmWidth - (elements - bar - 2); mxwElement > maxWidth; mxwElement--)
                         {
-                            lessVal += combins((int)(n - elmWith - mxwElement - 1), elements - bar - 3);
+                            lessVal += combins((int)(n - elmWidth - mxwElement - 1), elements - bar - 3);
                         }
                         subVal -= lessVal * (elements - 1 - bar);
                     }
-                    else if (n - elmWith > maxWidth)
+                    else if (n - elmWidth > maxWidth)
                     {
                         subVal--;
                     }
@@ -355,8 +355,8 @@ namespace Net.DrameVex.Barcode
                 }
                 // Undoes the last subtraction, so val becomes the rank within the chosen width.
                 val += subVal;
-                n -= (int)elmWith;
-                widths[bar] = (int)elmWith;
+                n -= (int)elmWidth;
+                widths[bar] = (int)elmWidth;
             }
             // The last element takes the modules that remain, so the widths always add up to n.
             widths[bar] = n;

@@ -76,7 +76,7 @@ namespace Net.DrameVex.Dalrotia
             long checksum, cs, finder1val, finder2val;
             int finder1pat, finder2pat;
             int dataCount = dataFiltered.Length;
-            int appendPop;
+            int padCount;
             int j;
             int x1;
 
@@ -87,8 +87,8 @@ namespace Net.DrameVex.Dalrotia
             //if too short, add 0s
             if (dataCount < 14)
             {
-                appendPop = 14 - dataCount;
-                for (j = 0; j < appendPop; j++)
+                padCount = 14 - dataCount;
+                for (j = 0; j < padCount; j++)
                     dataFiltered = dataFiltered.Insert(0, "0");
             }
 
@@ -109,21 +109,21 @@ namespace Net.DrameVex.Dalrotia
                 dataFiltered = "1" + dataFiltered;
 
             for (j = 0; j < dataFiltered.Length; j++)
-                dataInt = dataInt * 10 + ((int)dataFiltered[j] - 48);
+                dataInt = dataInt * 10 + (dataFiltered[j] - 48);
 
             weightedsum = 0;
             // Splits the value into a left half V and right half P, each below 4537077 = 2841 *
             // 1597. For example 4537077 * 3 + 5 gives V = 3 and P = 5.
-            V = (long)(dataInt / 4537077L);
-            P = (long)(dataInt % 4537077L);
+            V = dataInt / 4537077L;
+            P = dataInt % 4537077L;
 
             // Each half splits again into an outer character value below 2841 (Y, M; 16-module
             // tables cover 0..2840) and an inner value below 1597 (L, X; 15-module tables cover
             // 0..1596).
-            Y = (long)(V / 1597L);
-            L = (long)(V % 1597L);
-            M = (long)(P / 1597L);
-            X = (long)(P % 1597L);
+            Y = V / 1597L;
+            L = V % 1597L;
+            M = P / 1597L;
+            X = P % 1597L;
 
             // Each call overwrites widthsodd/widthseven, so the widths must be copied into the
             // resultsN arrays before the next character is computed.
@@ -217,24 +217,24 @@ namespace Net.DrameVex.Dalrotia
             // value, starting with guard "1") add 48 again, so width 1 becomes 'a'. Odd positions
             // add 16, so width 1 becomes 'A'. 'A' through 'I' and 'a' through 'i' therefore carry
             // widths 1..9, which convertToStacked depends on.
-            string temp2 = "";
+            string encoded = "";
             int count = 0;
             for (j = 0; j < value.Length; j++)
             {
                 if (count == 0)
                 {
-                    temp2 += (char)(value[j] + 48);
+                    encoded += (char)(value[j] + 48);
                     count = 1;
                 }
                 else
                 {
-                    temp2 += (char)(value[j] + 16);
+                    encoded += (char)(value[j] + 16);
                     count = 0;
                 }
 
             }
 
-            return temp2;
+            return encoded;
         }
 
         public string getHumanText()
@@ -301,28 +301,28 @@ namespace Net.DrameVex.Dalrotia
         /// </summary>
         private void getGS1widths(long val, int n, int elements, int maxWidth, int noNarrow, int[] widths)
         {
-            int mode = 0;
+            int bar = 0;
             int narrowMask = 0;
             int elmWidth, subVal, lessVal;
             int i;
 
-            for (mode = 0; mode < elements - 1; mode++) {
+            for (bar = 0; bar < elements - 1; bar++) {
                 elmWidth = 1;
                 // narrowMask records that every element so far, including this one at width 1, is
                 // narrow. It is cleared once this element grows, which lets the no-narrow
                 // combinations be subtracted only while all earlier elements are still narrow.
-                narrowMask |= (1 << mode);
+                narrowMask |= (1 << bar);
                 while (true) {
-                    subVal = combins(n - elmWidth - 1, elements - mode - 2);
-                    if ((noNarrow == 0) && (narrowMask == 0) && (n - elmWidth - (elements - mode - 1) >= (elements - mode - 1))) {
-                        subVal -= combins(n - elmWidth - (elements - mode), elements - mode - 2);
+                    subVal = combins(n - elmWidth - 1, elements - bar - 2);
+                    if ((noNarrow == 0) && (narrowMask == 0) && (n - elmWidth - (elements - bar - 1) >= (elements - bar - 1))) {
+                        subVal -= combins(n - elmWidth - (elements - bar), elements - bar - 2);
                     }
-                    if (elements - mode - 1 > 1) {
+                    if (elements - bar - 1 > 1) {
                         lessVal = 0;
-                        for (i = n - elmWidth - (elements - mode - 2); i > maxWidth; i--) {
-                            lessVal += combins(n - elmWidth - i - 1, elements - mode - 3);
+                        for (i = n - elmWidth - (elements - bar - 2); i > maxWidth; i--) {
+                            lessVal += combins(n - elmWidth - i - 1, elements - bar - 3);
                         }
-                        subVal -= lessVal * (elements - 1 - mode);
+                        subVal -= lessVal * (elements - 1 - bar);
                     } else if (n - elmWidth > maxWidth) {
                         subVal--;
                     }
@@ -334,13 +334,13 @@ namespace Net.DrameVex.Dalrotia
                         break; /* No good */
                     }
                     elmWidth++;
-                    narrowMask &= ~(1 << mode);
+                    narrowMask &= ~(1 << bar);
                 }
                 val += subVal;
                 n -= elmWidth;
-                widths[mode] = elmWidth;
+                widths[bar] = elmWidth;
             }
-            widths[mode] = n;
+            widths[bar] = n;
         }
 
         private void getGS1widths(long data, int oddeven, int modules, int[] widths)
@@ -396,7 +396,7 @@ namespace Net.DrameVex.Dalrotia
             int i;
             int j;
             int k;
-            int placeholder;
+            int charValue;
             for (int s = 0; s < data.Length; s++)
             {
                 if (data[s] == 'A')
@@ -477,26 +477,26 @@ namespace Net.DrameVex.Dalrotia
                 }
             }
             lines[j] = lines[j] + "aaaa";
-            placeholder = 48;
+            charValue = 48;
             string finalString = "";
             // Six module flags per output character give 48 + 0..63, so the 25 characters fall in
             // '0'..'o'.
             for (i = 0; i < 50; i += 2)
             {
                 if (lines[0][i] == 'A')
-                    placeholder += 32;
+                    charValue += 32;
                 if (lines[0][i + 1] == 'A')
-                    placeholder += 16;
+                    charValue += 16;
                 if (lines[1][i] == 'A')
-                    placeholder += 8;
+                    charValue += 8;
                 if (lines[1][i + 1] == 'A')
-                    placeholder += 4;
+                    charValue += 4;
                 if (lines[2][i] == 'A')
-                    placeholder += 2;
+                    charValue += 2;
                 if (lines[2][i + 1] == 'A')
-                    placeholder += 1;
-                finalString = finalString + (char)placeholder;
-                placeholder = 48;
+                    charValue += 1;
+                finalString = finalString + (char)charValue;
+                charValue = 48;
             }
             return finalString;
         }
@@ -512,7 +512,7 @@ namespace Net.DrameVex.Dalrotia
             int j;
             int k;
             char order = ('A');
-            int placeholder;
+            int charValue;
             char[] PS15;
             for (int s = 0; s < data.Length; s++)
             {
@@ -693,7 +693,7 @@ namespace Net.DrameVex.Dalrotia
                 }
             }
             lines[j] = lines[j] + "aaaa";
-            placeholder = 48;
+            charValue = 48;
             String finalString = "";
             // Omnidirectional stacking packs one column of five rows per character: 48 + 0..31,
             // giving 50 characters in '0'..'O'.
@@ -701,18 +701,18 @@ namespace Net.DrameVex.Dalrotia
             {
 
                 if (lines[0][i] == 'A')
-                    placeholder += 16;
+                    charValue += 16;
                 if (lines[1][i] == 'A')
-                    placeholder += 8;
+                    charValue += 8;
                 if (lines[2][i] == 'A')
-                    placeholder += 4;
+                    charValue += 4;
                 if (lines[3][i] == 'A')
-                    placeholder += 2;
+                    charValue += 2;
                 if (lines[4][i] == 'A')
-                    placeholder += 1;
+                    charValue += 1;
 
-                finalString = finalString + (char)placeholder;
-                placeholder = 48;
+                finalString = finalString + (char)charValue;
+                charValue = 48;
             }
             return finalString;
         }
