@@ -32,87 +32,87 @@ namespace Net.DrameVex.Barcode
         public string encode(string data)
         {
             String result = "";
-            String differed = "";
+            String pattern = "";
             String pack = mcode(data);
             for (int i = 0; i < pack.Length; i++)
             {
                 switch (pack[i])
                 {
                     case '0':
-                        differed = "wwwbbwb";
+                        pattern = "wwwbbwb";
                         break;
                     case '1':
-                        differed = "wwbbwwb";
+                        pattern = "wwbbwwb";
                         break;
                     case '2':
-                        differed = "wwbwwbb";
+                        pattern = "wwbwwbb";
                         break;
                     case '3':
-                        differed = "wbbbbwb";
+                        pattern = "wbbbbwb";
                         break;
                     case '4':
-                        differed = "wbwwwbb";
+                        pattern = "wbwwwbb";
                         break;
                     case '5':
-                        differed = "wbbwwwb";
+                        pattern = "wbbwwwb";
                         break;
                     case '6':
-                        differed = "wbwbbbb";
+                        pattern = "wbwbbbb";
                         break;
                     case '7':
-                        differed = "wbbbwbb";
+                        pattern = "wbbbwbb";
                         break;
                     case '8':
-                        differed = "wbbwbbb";
+                        pattern = "wbbwbbb";
                         break;
                     case '9':
-                        differed = "wwwbwbb";
+                        pattern = "wwwbwbb";
                         break;
                     // Letters 'o' to 'x' are the alternate-set digits 0 to 9 that mcode produces
                     // by adding 63 to a digit character.
                     case 'o':
-                        differed = "wbwwbbb";
+                        pattern = "wbwwbbb";
                         break;
                     case 'p':
-                        differed = "wbbwwbb";
+                        pattern = "wbbwwbb";
                         break;
                     case 'q':
-                        differed = "wwbbwbb";
+                        pattern = "wwbbwbb";
                         break;
                     case 'r':
-                        differed = "wbwwwwb";
+                        pattern = "wbwwwwb";
                         break;
                     case 's':
-                        differed = "wwbbbwb";
+                        pattern = "wwbbbwb";
                         break;
                     case 't':
-                        differed = "wbbbwwb";
+                        pattern = "wbbbwwb";
                         break;
                     case 'u':
-                        differed = "wwwwbwb";
+                        pattern = "wwwwbwb";
                         break;
                     case 'v':
-                        differed = "wwbwwwb";
+                        pattern = "wwbwwwb";
                         break;
                     case 'w':
-                        differed = "wwwbwwb";
+                        pattern = "wwwbwwb";
                         break;
                     case 'x':
-                        differed = "wwbwbbb";
+                        pattern = "wwbwbbb";
                         break;
                     // '<' marks the start of the add-on and '+' is the separator written between
                     // symbols.
                     case '<':
-                        differed = "bwbb";
+                        pattern = "bwbb";
                         break;
                     case '+':
-                        differed = "wb";
+                        pattern = "wb";
                         break;
                     default:
                         break;
                 }
                 // Appending to an empty string on the first pass just gives that pattern.
-                result = result.Insert(result.Length, differed);
+                result = result.Insert(result.Length, pattern);
             }
             return result;
         }
@@ -164,13 +164,13 @@ namespace Net.DrameVex.Barcode
                 }
             }
 
-            int listoption = total % 10;
+            int parityRow = total % 10;
             int x, value;
             char letter;
             for (x = 0; x < 5; x++)
             {
                 value = 0;
-                value = EXT5PARITYMAP[listoption, x];
+                value = EXT5PARITYMAP[parityRow, x];
                 if (value == 0)
                 {
                     letter = filteredinput[x];

@@ -25,7 +25,7 @@ namespace Net.DrameVex.Barcode
             nData = mcode(data, hr);
 
             string encoded = "";
-            string filter = "";
+            string pattern = "";
 
             int value = 0;
             int length;
@@ -44,43 +44,43 @@ namespace Net.DrameVex.Barcode
                     // Character 45 ('-') is the centre guard. '[' and ']' (91 and 93) are the end
                     // guards.
                     case 45:
-                        filter = "wbwbw";
+                        pattern = "wbwbw";
                         break;
                     case 48:
-                        filter = "wwwbbwb";
+                        pattern = "wwwbbwb";
                         break;
                     case 49:
-                        filter = "wwbbwwb";
+                        pattern = "wwbbwwb";
                         break;
                     case 50:
-                        filter = "wwbwwbb";
+                        pattern = "wwbwwbb";
                         break;
                     case 51:
-                        filter = "wbbbbwb";
+                        pattern = "wbbbbwb";
                         break;
                     case 52:
-                        filter = "wbwwwbb";
+                        pattern = "wbwwwbb";
                         break;
                     case 53:
-                        filter = "wbbwwwb";
+                        pattern = "wbbwwwb";
                         break;
                     case 54:
-                        filter = "wbwbbbb";
+                        pattern = "wbwbbbb";
                         break;
                     case 55:
-                        filter = "wbbbwbb";
+                        pattern = "wbbbwbb";
                         break;
                     case 56:
-                        filter = "wbbwbbb";
+                        pattern = "wbbwbbb";
                         break;
                     case 57:
-                        filter = "wwwbwbb";
+                        pattern = "wwwbwbb";
                         break;
                     case 91:
-                        filter = "bwb";
+                        pattern = "bwb";
                         break;
                     case 93:
-                        filter = "bwb";
+                        pattern = "bwb";
                         break;
                     case 94:
                         break;
@@ -91,64 +91,64 @@ namespace Net.DrameVex.Barcode
                     case 97:
                         // Right-half characters 97..106 are the digits shifted by 49. Their
                         // patterns are the complements of the left-half patterns.
-                        filter = "bbbwwbw";
+                        pattern = "bbbwwbw";
                         break;
                     case 98:
-                        filter = "bbwwbbw";
+                        pattern = "bbwwbbw";
                         break;
                     case 99:
-                        filter = "bbwbbww";
+                        pattern = "bbwbbww";
                         break;
                     case 100:
-                        filter = "bwwwwbw";
+                        pattern = "bwwwwbw";
                         break;
                     case 101:
-                        filter = "bwbbbww";
+                        pattern = "bwbbbww";
                         break;
                     case 102:
-                        filter = "bwwbbbw";
+                        pattern = "bwwbbbw";
                         break;
                     case 103:
-                        filter = "bwbwwww";
+                        pattern = "bwbwwww";
                         break;
                     case 104:
-                        filter = "bwwwbww";
+                        pattern = "bwwwbww";
                         break;
                     case 105:
-                        filter = "bwwbwww";
+                        pattern = "bwwbwww";
                         break;
                     case 106:
-                        filter = "bbbwbww";
+                        pattern = "bbbwbww";
                         break;
                     case 111:
-                        filter = "wbwwbbb";
+                        pattern = "wbwwbbb";
                         break;
                     case 112:
-                        filter = "wbbwwbb";
+                        pattern = "wbbwwbb";
                         break;
                     case 113:
-                        filter = "wwbbwbb";
+                        pattern = "wwbbwbb";
                         break;
                     case 114:
-                        filter = "wbwwwwb";
+                        pattern = "wbwwwwb";
                         break;
                     case 115:
-                        filter = "wwbbbwb";
+                        pattern = "wwbbbwb";
                         break;
                     case 116:
-                        filter = "wbbbwwb";
+                        pattern = "wbbbwwb";
                         break;
                     case 117:
-                        filter = "wwwwbwb";
+                        pattern = "wwwwbwb";
                         break;
                     case 118:
-                        filter = "wwbwwwb";
+                        pattern = "wwbwwwb";
                         break;
                     case 119:
-                        filter = "wwwbwwb";
+                        pattern = "wwwbwwb";
                         break;
                     case 120:
-                        filter = "wwbwbbb";
+                        pattern = "wwbwbbb";
                         break;
                     case 107:
                         break;
@@ -160,10 +160,10 @@ namespace Net.DrameVex.Barcode
                         break;
                     default:
                         // The human-readable marks outside the guards have no bars.
-                        filter = "";
+                        pattern = "";
                         break;
                 }
-                encoded = encoded.Insert(encoded.Length, filter);
+                encoded = encoded.Insert(encoded.Length, pattern);
 
             }
             return encoded;
@@ -248,8 +248,8 @@ namespace Net.DrameVex.Barcode
         private string generateCheckDigit(string data)
         {
             int evenvalue = 0;
-            int oddvalue = 0;
-            int isevenvalue = 0;
+            int sum = 0;
+            int remainder = 0;
             int checkdigit = -1;
             string returnvalue = "";
             int length = 0;
@@ -266,23 +266,23 @@ namespace Net.DrameVex.Barcode
                 number = process - '0';
                 if (i % 2 == 0)
                 {
-                    oddvalue = oddvalue + (3 * number);
+                    sum = sum + (3 * number);
                 }
                 else
                 {
-                    oddvalue = oddvalue + number;
+                    sum = sum + number;
                 }
             }
             
             // When the sum ends in 0 the check digit is 0 rather than 10.
-            isevenvalue = oddvalue % 10;
-            if (isevenvalue == 0)
+            remainder = sum % 10;
+            if (remainder == 0)
             {
                 returnvalue = "0";
             }
             else
             {
-                returnvalue = ((char)(10 - isevenvalue + '0')).ToString();
+                returnvalue = ((char)(10 - remainder + '0')).ToString();
             }
 
             return returnvalue;

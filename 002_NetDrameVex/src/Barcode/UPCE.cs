@@ -75,7 +75,7 @@ namespace Net.DrameVex.Barcode
             nData = mcode(data, hr);
 
             string encoded = "";
-            string filter = "";
+            string pattern = "";
 
             int value = 0;
             int length;
@@ -92,10 +92,10 @@ namespace Net.DrameVex.Barcode
                     // '{' (123) is the start guard, with 3 modules. '}' (125) is the end guard,
                     // with 6 modules.
                     case 123:
-                        filter = "bwb";
+                        pattern = "bwb";
                         break;
                     case 125:
-                        filter = "wbwbwb";
+                        pattern = "wbwbwb";
                         break;
                     case 121:
                         break;
@@ -104,73 +104,73 @@ namespace Net.DrameVex.Barcode
                     case 124:
                         break;
                     case 48:
-                        filter = "wwwbbwb";
+                        pattern = "wwwbbwb";
                         break;
                     case 49:
-                        filter = "wwbbwwb";
+                        pattern = "wwbbwwb";
                         break;
                     case 50:
-                        filter = "wwbwwbb";
+                        pattern = "wwbwwbb";
                         break;
                     case 51:
-                        filter = "wbbbbwb";
+                        pattern = "wbbbbwb";
                         break;
                     case 52:
-                        filter = "wbwwwbb";
+                        pattern = "wbwwwbb";
                         break;
                     case 53:
-                        filter = "wbbwwwb";
+                        pattern = "wbbwwwb";
                         break;
                     case 54:
-                        filter = "wbwbbbb";
+                        pattern = "wbwbbbb";
                         break;
                     case 55:
-                        filter = "wbbbwbb";
+                        pattern = "wbbbwbb";
                         break;
                     case 56:
-                        filter = "wbbwbbb";
+                        pattern = "wbbwbbb";
                         break;
                     case 57:
-                        filter = "wwwbwbb";
+                        pattern = "wwwbwbb";
                         break;
                     // Characters 111..120 are the digits shifted by 63, using the other parity
                     // patterns.
                     case 111:
-                        filter = "wbwwbbb";
+                        pattern = "wbwwbbb";
                         break;
                     case 112:
-                        filter = "wbbwwbb";
+                        pattern = "wbbwwbb";
                         break;
                     case 113:
-                        filter = "wwbbwbb";
+                        pattern = "wwbbwbb";
                         break;
                     case 114:
-                        filter = "wbwwwwb";
+                        pattern = "wbwwwwb";
                         break;
                     case 115:
-                        filter = "wwbbbwb";
+                        pattern = "wwbbbwb";
                         break;
                     case 116:
-                        filter = "wbbbwwb";
+                        pattern = "wbbbwwb";
                         break;
                     case 117:
-                        filter = "wwwwbwb";
+                        pattern = "wwwwbwb";
                         break;
                     case 118:
-                        filter = "wwbwwwb";
+                        pattern = "wwbwwwb";
                         break;
                     case 119:
-                        filter = "wwwbwwb";
+                        pattern = "wwwbwwb";
                         break;
                     case 120:
-                        filter = "wwbwbbb";
+                        pattern = "wwbwbbb";
                         break;
                     default:
                         // The human-readable marks outside the guards have no bars.
-                        filter = "";
+                        pattern = "";
                         break;
                 }
-                encoded = encoded.Insert(encoded.Length, filter);
+                encoded = encoded.Insert(encoded.Length, pattern);
 
             }
             return encoded;
@@ -360,7 +360,7 @@ namespace Net.DrameVex.Barcode
         private string generateCheckDigit(string data)
         {
             int evenvalue = 0;
-            int oddvalue = 0;
+            int sum = 0;
             int isevenvalue = 0;
             int checkdigit = -1;
             string returnvalue = "";
@@ -377,16 +377,16 @@ namespace Net.DrameVex.Barcode
                 // The weights alternate 3,1,3,... from the first digit, the same as in UPC-A.
                 if (isevenvalue == 0)
                 {
-                    oddvalue = oddvalue + (3 * number);
+                    sum = sum + (3 * number);
                     isevenvalue = 1;
                 }
                 else
                 {
-                    oddvalue = oddvalue + number;
+                    sum = sum + number;
                     isevenvalue = 0;
                 }
             }
-            checkdigit = oddvalue % 10;
+            checkdigit = sum % 10;
             if (checkdigit == 0)
             {
                 checkdigit = 0;
