@@ -16,10 +16,7 @@ namespace Net.DrameVex.Dalrotia
 		/// </summary>
 		public string generate(string data, int chk)
 		{
-			string encoded = this.dalrotia(data, chk);
-			string result = "";
-			result = encoded;
-			return result;
+			return this.dalrotia(data, chk);
 		}
 
 		/// <summary>
@@ -45,7 +42,7 @@ namespace Net.DrameVex.Dalrotia
 			string result = "";
 			for (int i = 0; i < encoded.Length; i++)
 			{
-				int value = this.getCode93Value((int)encoded[i]);
+				int value = this.getCode93Value(encoded[i]);
 				// Only the start glyph and the stop glyph come back above 46.
 				if (value > 46)
 				{
@@ -158,7 +155,7 @@ namespace Net.DrameVex.Dalrotia
 			i = filtered.Length;
 			for (int j = 0; j < i; j++)
 			{
-				int ch = (int)filtered[j];
+				int ch = filtered[j];
 				// One input character becomes one symbol, or two when it needs a shift glyph
 				// followed by a letter.
 				encoded = encoded.Insert(encoded.Length, this.translate(ch));
@@ -356,18 +353,18 @@ namespace Net.DrameVex.Dalrotia
 			index = data.Length - 1;
 			while (index >= 0)
 			{
-				translated = this.translate((int)data[index]);
+				translated = this.translate(data[index]);
 				// A shift pair is weighted right to left too. The letter, at index 1, takes the
 				// lower weight and the shift glyph, at index 0, takes the next.
 				if (translated.Length == 2)
 				{
-					int code93Value = this.getCode93Value((int)translated[1]);
+					int code93Value = this.getCode93Value(translated[1]);
 					// After weight 20 the weight wraps back to 1, so the 21st symbol from the
 					// right is weighted 1 again.
 					weight = ((weight > 20) ? 1 : weight);
 					sum += weight * code93Value;
 					weight++;
-					code93Value = this.getCode93Value((int)translated[0]);
+					code93Value = this.getCode93Value(translated[0]);
 					weight = ((weight > 20) ? 1 : weight);
 					sum += weight * code93Value;
 					weight++;
@@ -376,7 +373,7 @@ namespace Net.DrameVex.Dalrotia
 				{
 					if (translated.Length == 1)
 					{
-						int code93Value = this.getCode93Value((int)translated[0]);
+						int code93Value = this.getCode93Value(translated[0]);
 						weight = ((weight > 20) ? 1 : weight);
 						sum += weight * code93Value;
 						weight++;
@@ -400,15 +397,15 @@ namespace Net.DrameVex.Dalrotia
 			index = data.Length - 1;
 			while (index >= 0)
 			{
-				translated = this.translate((int)data[index]);
+				translated = this.translate(data[index]);
 				if (translated.Length == 2)
 				{
-					int code93Value = this.getCode93Value((int)translated[1]);
+					int code93Value = this.getCode93Value(translated[1]);
 					// K's weights wrap after 15, unlike C's, which wrap after 20.
 					weight = ((weight > 15) ? 1 : weight);
 					sum += weight * code93Value;
 					weight++;
-					code93Value = this.getCode93Value((int)translated[0]);
+					code93Value = this.getCode93Value(translated[0]);
 					weight = ((weight > 15) ? 1 : weight);
 					sum += weight * code93Value;
 					weight++;
@@ -417,7 +414,7 @@ namespace Net.DrameVex.Dalrotia
 				{
 					if (translated.Length == 1)
 					{
-						int code93Value = this.getCode93Value((int)translated[0]);
+						int code93Value = this.getCode93Value(translated[0]);
 						weight = ((weight > 15) ? 1 : weight);
 						sum += weight * code93Value;
 						weight++;

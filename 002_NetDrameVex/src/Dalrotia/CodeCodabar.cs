@@ -38,10 +38,7 @@ namespace Net.DrameVex.Dalrotia
 
 		public string generate(string data)
 		{
-			string encoded = this.dalrotia(data);
-			string result = "";
-			result = encoded;
-			return result;
+			return this.dalrotia(data);
 		}
 
 		/// <summary>

@@ -20,8 +20,7 @@ namespace Net.DrameVex.Dalrotia
         /// <returns></returns>
         public string generate(string data, int hr)
         {
-            string b = this.dalrotia(data, hr);
-            return b;
+            return this.dalrotia(data, hr);
         }
 
         /// <summary>
@@ -96,7 +95,7 @@ namespace Net.DrameVex.Dalrotia
         /// </summary>
         private string dalrotia(string data, int hr)
         {
-            string center = "";
+            string checkDigit = "";
             string rst = "";
             string filteredInput;
           
@@ -129,10 +128,10 @@ namespace Net.DrameVex.Dalrotia
                     filteredInput = filteredInput.Insert(0, "0");
                 }
             }
-            center = generateCheckDigit(filteredInput);
+            checkDigit = generateCheckDigit(filteredInput);
           
             
-            filteredInput = filteredInput + center;
+            filteredInput = filteredInput + checkDigit;
            
             int tempparity = 0;
             int parity = 0;
@@ -171,7 +170,7 @@ namespace Net.DrameVex.Dalrotia
                      
                         // Adding 49 moves '0'-'9' to 'a'-'j', which this font uses as the
                         // second-parity set of the left digits.
-                        left = left.Insert(left.Length, ((char)((int)(filteredInput[a]) + 49)).ToString());
+                        left = left.Insert(left.Length, ((char)(filteredInput[a] + 49)).ToString());
                     
                         
                     }
@@ -182,7 +181,7 @@ namespace Net.DrameVex.Dalrotia
             {
                 char temp = filteredInput[i5];
                 // Adding 17 moves '0'-'9' to 'A'-'J', the font's right-hand set.
-                temp = (char)((int)(temp) + 17);
+                temp = (char)(temp + 17);
 
                 right = right.Insert(right.Length, temp.ToString());
                 
@@ -198,7 +197,7 @@ namespace Net.DrameVex.Dalrotia
             {
                 // With hr == 1, the leading digit is put in front of the bracket as 'q' to 'z'
                 // (113 is 'q'), so the font can print it.
-                rst = ((char)((int)(parity) + 113)).ToString() + "[" + left + "-" + right + "]";
+                rst = ((char)(parity + 113)).ToString() + "[" + left + "-" + right + "]";
 
             }
             else
@@ -225,7 +224,7 @@ namespace Net.DrameVex.Dalrotia
             int sum = 0;
             int temp = -1;
       
-            string test = "";
+            string checkDigit = "";
             char currentChar;
             int currentInt = 0;
             i = data.Length;
@@ -251,16 +250,16 @@ namespace Net.DrameVex.Dalrotia
 
             if (temp == 0)
             {
-                test = "0";                
+                checkDigit = "0";                
             }
             else
             {
 
-                test = ((char)(10 - temp + 0x30)).ToString();
+                checkDigit = ((char)(10 - temp + 0x30)).ToString();
                 
             }
 
-            return test;
+            return checkDigit;
         }
 
 
@@ -331,7 +330,7 @@ namespace Net.DrameVex.Dalrotia
             
             string retString="";
             string tempstring="";
-            int sum = 0, i6 = 0, i7 = 0, mod = 0;
+            int sum = 0, weight = 0, i7 = 0, mod = 0;
             
             // The first three digits are skipped, so input without that prefix gives a wrong
             // number.
@@ -339,13 +338,13 @@ namespace Net.DrameVex.Dalrotia
             retString = retString.Insert(retString.Length, tempstring);
          
             sum = 0;
-            i6 = 8;
+            weight = 8;
             i7 = 0;
             
             for (i7 = 0; i7 < tempstring.Length; i7++)
             {
-                sum = sum + (tempstring[i7] - 48) * i6;
-                i6--;
+                sum = sum + (tempstring[i7] - 48) * weight;
+                weight--;
 
 
             }
@@ -404,18 +403,18 @@ namespace Net.DrameVex.Dalrotia
             
             string retString = "";
             string tempstring = "";
-            int sum = 0, i6 = 0, i7 = 0, mod = 0;
+            int sum = 0, weight = 0, i7 = 0, mod = 0;
             tempstring = filteredInput.Substring(3, 9);
             retString = retString.Insert(retString.Length, tempstring);
 
             sum = 0;
-            i6 = 10;
+            weight = 10;
             i7 = 0;
 
             for (i7 = 0; i7 < tempstring.Length; i7++)
             {
-                sum = sum + (tempstring[i7] - 48) * i6;
-                i6--;
+                sum = sum + (tempstring[i7] - 48) * weight;
+                weight--;
                 
 
             }
@@ -470,12 +469,12 @@ namespace Net.DrameVex.Dalrotia
             
             string retString = "";
             string tempstring = "";
-            int sum = 0, i6 = 0, i7 = 0, mod = 0;
+            int sum = 0, weight = 0, i7 = 0, mod = 0;
             tempstring = filteredInput.Substring(0, 12);
             retString = retString.Insert(retString.Length, tempstring);
 
             sum = 0;
-            i6 = 1;
+            weight = 1;
             for (i7 = 0; i7 < tempstring.Length; i7++)
             {
 
@@ -483,15 +482,15 @@ namespace Net.DrameVex.Dalrotia
                 // has no effect.
                 if ((i7 % 2) == 0)
                 {
-                    i6 = 1;
+                    weight = 1;
                 }
                 else
                 {
-                    i6 = 3;
+                    weight = 3;
 
                 }
-                sum = sum + (tempstring[i7] - 48) * i6;
-                i6--;
+                sum = sum + (tempstring[i7] - 48) * weight;
+                weight--;
 
 
             }

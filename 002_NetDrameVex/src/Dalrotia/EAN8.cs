@@ -11,8 +11,7 @@ namespace Net.DrameVex.Dalrotia
 
             public string generate(string data)
             {
-                string b = this.dalrotia(data);
-                return b;
+                return this.dalrotia(data);
             }
 
             /// <summary>
@@ -29,7 +28,7 @@ namespace Net.DrameVex.Dalrotia
             /// </summary>
             private string dalrotia(string data)
             {
-                string center = "";
+                string checkDigit = "";
                 string rst = "";
                 string filteredInput;
              
@@ -59,10 +58,10 @@ namespace Net.DrameVex.Dalrotia
                         filteredInput = filteredInput.Insert(0, "0");
                     }
                 }
-                center = generateCheckDigit(filteredInput);
+                checkDigit = generateCheckDigit(filteredInput);
                 
                 
-                filteredInput = filteredInput  + center;
+                filteredInput = filteredInput  + checkDigit;
                
                 int len = filteredInput.Length;
                 int j;
@@ -76,7 +75,7 @@ namespace Net.DrameVex.Dalrotia
                 {
                     
                     char temp = filteredInput[k];
-                    temp = (char)((int)(temp) + 17);
+                    temp = (char)(temp + 17);
                     right = right.Insert(right.Length, temp.ToString());
                     
                 }
@@ -105,7 +104,7 @@ namespace Net.DrameVex.Dalrotia
                 int sum = 0;
                 int temp = -1;
                
-                string test = "";
+                string checkDigit = "";
                 char currentChar;
                 int currentInt = 0;
                 dataLength = data.Length;
@@ -143,12 +142,12 @@ namespace Net.DrameVex.Dalrotia
           }
                 
 
-                test = ((char)(temp + 48)).ToString();
+                checkDigit = ((char)(temp + 48)).ToString();
                 
 
                 
                 
-                return test;
+                return checkDigit;
             }
 
 

@@ -11,8 +11,7 @@ namespace Net.DrameVex.Dalrotia
 
         public string generate(string data)
         {
-            string b = this.dalrotia(data);
-            return b;
+            return this.dalrotia(data);
         }
 
         /// <summary>
@@ -80,7 +79,7 @@ namespace Net.DrameVex.Dalrotia
                 }
                 else
                 {
-                    left = left.Insert(left.Length, ((char)((int)(filteredInput[0]) + 49)).ToString());
+                    left = left.Insert(left.Length, ((char)(filteredInput[0] + 49)).ToString());
                 }
             tempparity = EXT2PARITYMAP[checkDigit, 1];
             if (tempparity == 0)
@@ -90,7 +89,7 @@ namespace Net.DrameVex.Dalrotia
             }
             else
             {
-                right = right.Insert(right.Length, ((char)((int)(filteredInput[1]) + 49)).ToString());
+                right = right.Insert(right.Length, ((char)(filteredInput[1] + 49)).ToString());
             }
 
             // '=' starts the add-on and '+' separates the digits in this font's layout.

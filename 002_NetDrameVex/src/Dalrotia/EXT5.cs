@@ -11,8 +11,7 @@ namespace Net.DrameVex.Dalrotia
 
         public string generate(string data)
         {
-            string b = this.dalrotia(data);
-            return b;
+            return this.dalrotia(data);
         }
         /// <summary>
         /// Uses five digits, cut or left-padded with zeros. A weighted sum mod 10 picks which
@@ -86,7 +85,7 @@ namespace Net.DrameVex.Dalrotia
                 }
                 else
                 {
-                    left = left.Insert(left.Length, ((char)((int)(filteredInput[i9]) + 49)).ToString());
+                    left = left.Insert(left.Length, ((char)(filteredInput[i9] + 49)).ToString());
                 }
             }
             // The digits are joined with '+' between them. The loop above leaves right unused.

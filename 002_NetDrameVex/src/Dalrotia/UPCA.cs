@@ -11,12 +11,7 @@ namespace Net.DrameVex.Dalrotia
         public string generate(string data, int hr)
         {
             // The result of dalrotia is passed through unchanged.
-            string resultstring = dalrotia(data, hr);
-            string returnstring;
-
-            returnstring = resultstring;
-
-            return returnstring;
+            return dalrotia(data, hr);
         }
 
 
@@ -65,7 +60,7 @@ namespace Net.DrameVex.Dalrotia
             //       [xabcde-mnopq]     for barcode only
             dataLength = filteredData.Length;
 
-            //seperate to left side and right side
+            //separate to left side and right side
             for (int i = 0; i < 6; i++) //left (xabcde)
             {
                 // Digits 0 to 5 make the left half and are kept as plain digits.

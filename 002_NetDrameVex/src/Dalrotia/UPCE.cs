@@ -27,12 +27,7 @@ namespace Net.DrameVex.Dalrotia
 
         public string generate(string data, int hr)
         {
-            string resultstring = dalrotia(data, hr);
-            string returnstring;
-
-            returnstring = resultstring;
-
-            return returnstring;
+            return dalrotia(data, hr);
         }
 
 
@@ -40,7 +35,7 @@ namespace Net.DrameVex.Dalrotia
         {
             string checkDigit = "";
             string resultstring = "";
-            string filteredData = "";
+            string encodedDigits = "";
             string barcodeData = filterInput(data);
             string dataset = "";
             int dataLength = barcodeData.Length;
@@ -111,7 +106,7 @@ namespace Net.DrameVex.Dalrotia
                 expandedUPCE = expandedUPCE.Insert(expandedUPCE.Length, firstDigit.ToString());
             }
 
-            //update barcodeData, this value is for caluclating checkdigit and the next process
+            //update barcodeData, this value is for calculating checkdigit and the next process
             barcodeData = expandedUPCE;
             // The check digit is computed on the expanded 11 digits, not the six input digits. For
             // "06510000432": (0+5+0+0+4+2)*3 = 33, plus 6+1+0+0+3 = 10, gives 43, so the check
@@ -203,15 +198,15 @@ namespace Net.DrameVex.Dalrotia
             char parityChar = '0';
 
             // Converts the check digit to its number so it can choose the parity row of the map.
-            int checkDigit2 = checkDigit[0] - '0';
+            int checkDigitValue = checkDigit[0] - '0';
 
             for (int i = 1; i < 7; i++)
             {
-                int checkDigit3 = parityChar - '0';
+                int numberSystem = parityChar - '0';
 
                 char currentchar = barcodeData[i];
 
-                parityNum = UPCE.UPCEPARITYMAP[checkDigit2, checkDigit3, i - 1];
+                parityNum = UPCE.UPCEPARITYMAP[checkDigitValue, numberSystem, i - 1];
 
                 //if parity is 1
                 if (parityNum == 1)
@@ -221,7 +216,7 @@ namespace Net.DrameVex.Dalrotia
                     currentchar = (char)(currentchar + 49);    //[0-9] => [a-j]
                 }
 
-                filteredData = filteredData.Insert(filteredData.Length, currentchar.ToString());
+                encodedDigits = encodedDigits.Insert(encodedDigits.Length, currentchar.ToString());
             }
 
             //put parityNum
@@ -229,11 +224,11 @@ namespace Net.DrameVex.Dalrotia
             {
                 // parityChar + 65 always gives 'q' here, and the check digit plus 113 gives a
                 // letter from 'q' to 'z'. Only an hr value of exactly 1 adds these marks.
-                resultstring = (char)(parityChar + 65) + "<" + filteredData + ">" + (char)(checkDigit2 + 48 + 65);
+                resultstring = (char)(parityChar + 65) + "<" + encodedDigits + ">" + (char)(checkDigitValue + 48 + 65);
             }
             else
             {
-                resultstring = "<" + filteredData + ">";
+                resultstring = "<" + encodedDigits + ">";
             }
 
             // Holds the seven compressed characters plus the check digit, such as "06543217".
